@@ -1,0 +1,180 @@
+namespace OutLookNewAddins {
+    using System;
+    using Office = Microsoft.Office.Core;
+    using Outlook = Microsoft.Office.Interop.Outlook;
+    using Microsoft.Win32;
+    public class OutlookInspectorNew {
+        private Outlook.Inspector m_WindowsNew;
+        private Office.CommandBar cbWidget;
+        private string m_RibbonColor;
+        private string m_CommandBarColor;
+        private Outlook.MailItem m_Mail;
+        private Office.CommandBarButton delegateButton;
+        private Office.CommandBarButton setreminderButton;
+        private Office.CommandBarButton folloupButton;
+        public event System.EventHandler Close;
+        public event System.EventHandler<InvalidateEventArgs> InvalidateControl;
+        public event System.EventHandler MailitemCatchanged;
+
+        /// <summary>
+        /// On close the toolbar is removed and the shared mail type is reset to an empty string, so
+        /// a later window does not inherit "Compose".
+        /// </summary>
+        private void m_Mail_Close(ref bool Cancel) {
+            RemoveColorWidgets();
+            ThisAddIn.oMailType = "";
+        }
+
+        private void m_Mail_Open(ref bool Cancel) {
+            if (m_Mail.Categories == "Delegate") {
+            }
+        }
+        // Check name of commandbar exists
+        private bool CommandBarExists(string CommandBarName) {
+            try {
+                // The indexer throws when no bar has this name, which is what signals absence.
+                Office.CommandBar commandBar = (Office.CommandBar)m_Mail.GetInspector.CommandBars[CommandBarName];
+                return true;
+            }
+            catch {
+                return false;
+            }
+        }
+        private void RemoveColorWidgets() {
+            try {
+                // Deletes cbWidget only when the named bar exists on the item's inspector, and
+                // swallows any error from the delete.
+                if (CommandBarExists(OutLookNewAddins.Properties.Resources.CommandBarName)) {
+                    cbWidget.Delete();
+                }
+            }
+            catch (Exception) {
+            }
+        }
+        private void folloupButton_Click(Office.CommandBarButton Ctrl, ref bool CancelDefault) {
+            folloupButtonClicked();
+        }
+        private void setreminderButton_Click(Office.CommandBarButton Ctrl, ref bool CancelDefault) {
+            SetremiderClicked();
+        }
+        private void delegateButton_Click(Office.CommandBarButton Ctrl, ref bool CancelDefault) {
+            DelegateClicked();
+        }
+
+        private void folloupButtonClicked() {
+            Outlook.MailItem mail = (Outlook.MailItem)m_WindowsNew.CurrentItem;
+            if (ThisAddIn.oMailType == "Compose") {
+                // The static flag records a follow-up chosen on a draft so the second click clears
+                // it even before the item reports IsMarkedAsTask.
+                if ((mail != null && mail.IsMarkedAsTask == true) || ThisAddIn.oSelectFolloup == true) {
+                    mail.FlagRequest = null;
+                    ThisAddIn.oSelectFolloup = false;
+                    mail.ClearTaskFlag();
+                    mail.Save();
+                    return;
+                }
+                else {
+                    ThisAddIn.oSelectFolloup = true;
+                }
+                try{
+                    foreach (Office.CommandBar cbarBase in m_Mail.GetInspector.CommandBars) {
+                        if (cbarBase.Name == "Standard") {
+                            // Matches the follow-up popup by its position (index 22) and its
+                            // caption with the access-key ampersand; if either differs, no
+                            // reminder is set and nothing runs.
+                            if (cbarBase.Controls[22].Caption == "Follow &Up") {
+                                // On a draft the reminder fires two days from now, e.g. clicked at
+                                // 09:00 Monday it fires 09:00 Wednesday.
+                                mail.ReminderTime = System.DateTime.Now.AddDays(2);
+                                mail.ReminderSet = true;
+                                Office.CommandBarPopup pop = (Office.CommandBarPopup)cbarBase.Controls[22];
+                                // Runs the sixth entry of that popup; any exception here is
+                                // swallowed, leaving the reminder fields already set on the item.
+                                pop.Controls[5].Execute();
+                            }
+                        }
+                    }
+                }
+                catch { }
+            }
+            else {
+                // Clears the flag when the item is already a task or its flag text is the
+                // follow-up text; otherwise marks it due today.
+                if ((mail != null && mail.IsMarkedAsTask == true) || mail.FlagRequest == "Follow Up") {
+                    mail.FlagRequest = null;
+                    mail.ClearTaskFlag();
+                    mail.Save();
+                    return;
+                }
+                mail.MarkAsTask(Outlook.OlMarkInterval.olMarkToday);
+                mail.Save();
+            }
+        }
+
+        private void SetremiderClicked() {
+            Outlook.MailItem mail = (Outlook.MailItem)m_WindowsNew.CurrentItem;
+            if (mail != null) {
+                // Passes the current item and false to the form; the form is shown modeless, so
+                // this returns at once.
+                frmReminder rm = new frmReminder(m_WindowsNew.CurrentItem, false);
+                rm.Show();
+                rm.BringToFront();
+            }
+        }
+        private void DelegateClicked() {
+            Outlook.MailItem mail = (Outlook.MailItem)m_WindowsNew.CurrentItem;
+            if (ThisAddIn.oMailType == "Compose") {
+                // Compares the enum's name, so anything but olImportanceHigh is raised to high;
+                // high goes back to normal with its flag icon cleared.
+                if ((mail != null && mail.Importance.ToString() != "olImportanceHigh")) {
+                    mail.Importance = Outlook.OlImportance.olImportanceHigh;
+                    mail.Save();
+                }
+                else {
+                    mail.Importance = Outlook.OlImportance.olImportanceNormal;
+                    mail.FlagIcon = Outlook.OlFlagIcon.olNoFlagIcon;
+                    mail.Save();
+                }
+            }
+            else {
+                if ((mail != null && mail.Importance.ToString() != "olImportanceHigh")) {
+                    mail.Importance = Outlook.OlImportance.olImportanceHigh;
+                    mail.Save();
+                }
+                else {
+                    mail.Importance = Outlook.OlImportance.olImportanceNormal;
+                    mail.FlagIcon = Outlook.OlFlagIcon.olNoFlagIcon;
+                    mail.Save();
+                }
+            }
+        }
+        private void RaiseInvalidateControl(string controlID) {
+            // Copies nothing: raises only when at least one handler is attached.
+            if (InvalidateControl != null) {
+                InvalidateControl(this, new InvalidateEventArgs(controlID));
+            }
+        }
+        internal Outlook.Inspector Window {
+            get { return m_WindowsNew; }
+        }
+
+        internal string RibbonColor {
+            get { return m_RibbonColor; }
+            set { m_RibbonColor = value; }
+        }
+
+        internal Outlook.MailItem CurrentItem {
+            get { return m_Mail; }
+        }
+
+        public class InvalidateEventArgs : System.EventArgs {
+            private string m_ControlID;
+            public InvalidateEventArgs(string controlID) {
+                m_ControlID = controlID;
+            }
+            public string ControlID {
+                get { return m_ControlID; }
+            }
+        }
+    }
+}

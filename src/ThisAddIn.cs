@@ -1,0 +1,1183 @@
+namespace OutLookNewAddins
+{
+    using System;
+    using Microsoft.VisualStudio.Tools.Applications.Runtime;
+    using Outlook = Microsoft.Office.Interop.Outlook;
+    using Office = Microsoft.Office.Core;
+    using Microsoft.Office.Core;
+    using System.Windows.Forms;
+    using Microsoft.Office.Interop.Outlook;
+    using System.Reflection;
+    using System.IO;
+    using System.Xml;
+    using System.Collections.Generic;
+    using System.Text;
+
+    [System.Runtime.InteropServices.ComVisible(false)]
+    [StartupObject(0)]
+    [System.Security.Permissions.PermissionSet(System.Security.Permissions.SecurityAction.Demand, Name = "FullTrust")]
+    public sealed partial class ThisAddIn : Microsoft.Office.Tools.AddIn, IStartup
+    {
+        /// <summary>
+        /// MAPI named-property namespace for custom user properties; a property name appended to
+        /// this prefix addresses the same field in DASL queries and PropertyAccessor calls.
+        /// </summary>
+        public const string USER_PROP_PREFIX =
+     "http://schemas.microsoft.com/mapi/string/{00020329-0000-0000-C000-000000000046}";
+        const string _MENU_BEFORE = "Help";
+        internal Microsoft.Office.Tools.CustomTaskPaneCollection CustomTaskPanes;
+        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+        private IRuntimeServiceProvider RuntimeCallback;
+        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+        private IHostItemProvider HostItemHost;
+        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+        private ICachedDataProvider DataHost;
+        internal Outlook.Application Application;
+        private Outlook.Inspectors m_Inspectors;
+        private object missing = Type.Missing;
+        internal static Microsoft.Office.Core.IRibbonUI m_Ribbon;
+        internal static List<OutlookInspectorNew> m_WindowsNew = new List<OutlookInspectorNew>();
+        public static string oMailType;
+        public static bool oMailRemindMe = false;
+        public static bool oSelectFolloup = false;
+        public static int oNewMailTasktype;
+        private string strv;
+        private Outlook.View strView;
+        private Outlook.NameSpace oMyNamespace;
+        private Outlook.CategoriesClass oCategories;
+        private bool ContextClicked = false;
+        private bool g_CustomTBItemsClicked = false;
+
+        public bool myReminder = false;
+        public bool newMail = false;
+        private object objSelectedItem;
+        public static string reminderDate;
+        public static string reminderTime;
+        public static bool myReminderMe = false;
+        public OutlokkAddinXMlCS ribbon;
+        private CommandBar _menuBar;
+        private object _helpMenuIndex;
+        private CommandBarPopup _topMenu;
+        private CommandBarButton _helpMenuItem;
+        private CommandBarButton _reportMenuItem;
+
+        private CommandBarButton _privacyMenuItem;
+        private CommandBarButton _registerMenuItem;
+        private CommandBarButton _referMenuItem;
+        private CommandBarButton _aboutMenuItem;
+
+        private XmlDocument doc = new XmlDocument();
+        private Folder oSent;
+        private Outlook.Explorer explr;
+        private CommandBar cBar;
+        private CommandBarButton btn1;
+        private CommandBarButton btn2;
+        private CommandBarButton btn3;
+        private CommandBarButton btn4;
+
+        protected override object RequestService(Guid serviceGuid)
+        {
+            // The Office host asks for the ribbon through this service GUID. A single
+            // OutlokkAddinXMlCS is created lazily and then reused, so every later request gets the
+            // same instance that RefershRibbonControls refreshes through Globals.
+            if (serviceGuid == typeof(Microsoft.Office.Core.IRibbonExtensibility).GUID)
+            {
+                if (ribbon == null)
+                    ribbon = new OutlokkAddinXMlCS(Application);
+                return ribbon;
+            }
+            // Any other service falls through to the base add-in, which supplies the remaining
+            // host services.
+            return base.RequestService(serviceGuid);
+        }
+
+        public string AssemblyTitle
+        {
+            get
+            {
+                // Get all Title attributes on this assembly
+                object[] attributes =
+                    Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyTitleAttribute), false);
+                // If there is at least one Title attribute
+                if (attributes.Length > 0)
+                {
+                    // Select the first one
+                    AssemblyTitleAttribute titleAttribute = (AssemblyTitleAttribute)attributes[0];
+                    // If it is not an empty string, return it
+                    if (titleAttribute.Title != "")
+                        return titleAttribute.Title;
+                }
+                // If there was no Title attribute, or if the Title attribute was the empty string, return the .exe name
+                return System.IO.Path.GetFileNameWithoutExtension(Assembly.GetExecutingAssembly().CodeBase);
+            }
+        }
+        public string AssemblyVersion
+        {
+            get
+            {
+                return Assembly.GetExecutingAssembly().GetName().Version.ToString();
+            }
+        }
+        public string AssemblyDescription
+        {
+            get
+            {
+                // Get all Description attributes on this assembly
+                object[] attributes =
+                    Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyDescriptionAttribute), false);
+                // If there aren't any Description attributes, return an empty string
+                if (attributes.Length == 0)
+                    return "";
+                // If there is a Description attribute, return its value
+                return ((AssemblyDescriptionAttribute)attributes[0]).Description;
+            }
+        }
+        public string AssemblyProduct
+        {
+            get
+            {
+                // Get all Product attributes on this assembly
+                object[] attributes =
+                    Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyProductAttribute), false);
+                // If there aren't any Product attributes, return an empty string
+                if (attributes.Length == 0)
+                    return "";
+                // If there is a Product attribute, return its value
+                return ((AssemblyProductAttribute)attributes[0]).Product;
+            }
+        }
+        public string AssemblyCopyright
+        {
+            get
+            {
+                // Get all Copyright attributes on this assembly
+                object[] attributes =
+                    Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyCopyrightAttribute), false);
+                // If there aren't any Copyright attributes, return an empty string
+                if (attributes.Length == 0)
+                    return "";
+                // If there is a Copyright attribute, return its value
+                return ((AssemblyCopyrightAttribute)attributes[0]).Copyright;
+            }
+        }
+        public string AssemblyCompany
+        {
+            get
+            {
+                // Get all Company attributes on this assembly
+                object[] attributes =
+                    Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyCompanyAttribute), false);
+                // If there aren't any Company attributes, return an empty string
+                if (attributes.Length == 0)
+                    return "";
+                // If there is a Company attribute, return its value
+                return ((AssemblyCompanyAttribute)attributes[0]).Company;
+            }
+        }
+
+/// <summary>
+/// Calls the constructor for the base class
+/// </summary>
+/// <param name="RuntimeCallback">Pass the RuntimeCallback parameter received
+/// in your add-in's constructor to the base class constructor</param>
+[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+[System.Diagnostics.DebuggerNonUserCode]
+public ThisAddIn(IRuntimeServiceProvider RuntimeCallback)
+    : 
+    base((IHostItemProvider)RuntimeCallback.GetService(typeof(IHostItemProvider)), RuntimeCallback, "AddIn", null, "ThisAddIn")
+{
+    // Kept so Initialize can later ask the runtime for the host item and cached-data providers.
+    this.RuntimeCallback = RuntimeCallback;
+}
+/// <summary>
+/// Called by the Visual Studio Tools for Office runtime when initializing the add-in.
+/// </summary>
+[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+[System.Diagnostics.DebuggerNonUserCode]
+public void Initialize()
+{
+    // The steps below run in a fixed order. The Application object must be resolved before
+    // Globals.ThisAddIn is set, and CustomTaskPanes must be created by InitializeControls before
+    // BeginInitialization calls BeginInit on it.
+    HostItemHost = (IHostItemProvider)this.RuntimeCallback.GetService(typeof(IHostItemProvider));
+    DataHost = (ICachedDataProvider)RuntimeCallback.GetService(typeof(ICachedDataProvider));
+    object obj = null;
+    HostItemHost.GetHostObject("Microsoft.Office.Interop.Outlook.Application", "Application", out obj);
+    Application = ((Outlook.Application)(obj));
+    // Static entry point that other classes use to reach this add-in instance and its ribbon.
+    Globals.ThisAddIn = this;
+    System.Windows.Forms.Application.EnableVisualStyles();
+    InitializeCachedData();
+    this.InitializeControls();
+    this.InitializeComponents();
+    this.InitializeData();
+    this.BeginInitialization();
+}
+
+[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+[System.Diagnostics.DebuggerNonUserCode]
+public void FinishInitialization()
+{
+    // Startup and Shutdown handlers are wired here, so InternalStartup has to run before OnStartup
+    // raises Startup.
+    InternalStartup();
+    this.OnStartup();
+}
+
+[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+[System.Diagnostics.DebuggerNonUserCode]
+public void InitializeDataBindings()
+{
+    this.BindToData();
+    this.EndInitialization();
+}
+
+[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+[System.Diagnostics.DebuggerNonUserCode]
+public override void OnShutdown()
+{
+    // CustomTaskPanes is released before the base shutdown runs.
+    this.CustomTaskPanes.Dispose();
+    base.OnShutdown();
+}
+
+[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+[System.Diagnostics.DebuggerNonUserCode]
+private void InitializeCachedData()
+{
+    // The cached-data provider can be absent, and then no cached members are filled.
+    if (this.DataHost == null)
+    {
+        return;
+    }
+    if (this.DataHost.IsCacheInitialized)
+    {
+        this.DataHost.FillCachedData(this);
+    }
+}
+
+[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+[System.Diagnostics.DebuggerNonUserCode]
+private void InitializeData()
+{
+}
+
+[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+[System.Diagnostics.DebuggerNonUserCode]
+private void BindToData()
+{
+}
+
+[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Advanced)]
+[System.Diagnostics.DebuggerNonUserCode]
+private void StartCaching(string MemberName)
+{
+    this.DataHost.StartCaching(this, MemberName);
+}
+
+[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Advanced)]
+[System.Diagnostics.DebuggerNonUserCode]
+private void StopCaching(string MemberName)
+{
+    this.DataHost.StopCaching(this, MemberName);
+}
+
+[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Advanced)]
+[System.Diagnostics.DebuggerNonUserCode]
+private bool IsCached(string MemberName)
+{
+    return this.DataHost.IsCached(this, MemberName);
+}
+
+[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+[System.Diagnostics.DebuggerNonUserCode]
+private void BeginInitialization()
+{
+    this.BeginInit();
+    this.CustomTaskPanes.BeginInit();
+}
+
+[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+[System.Diagnostics.DebuggerNonUserCode]
+private void EndInitialization()
+{
+    // EndInit runs in the reverse order of BeginInitialization: the task-pane collection first,
+    // then the add-in.
+    this.CustomTaskPanes.EndInit();
+    this.EndInit();
+}
+
+[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+[System.Diagnostics.DebuggerNonUserCode]
+private void InitializeControls()
+{
+    this.CustomTaskPanes = new Microsoft.Office.Tools.CustomTaskPaneCollection(this.HostItemHost, this.RuntimeCallback, "CustomTaskPanes", this, "CustomTaskPanes");
+}
+
+[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+[System.Diagnostics.DebuggerNonUserCode]
+private void InitializeComponents()
+{
+}
+
+[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+[System.Diagnostics.DebuggerNonUserCode]
+private bool NeedsFill(string MemberName)
+{
+    return this.DataHost.NeedsFill(this, MemberName);
+}
+
+private void ThisAddIn_Startup(object sender, System.EventArgs e)
+{
+    // InitializeApp runs before the licence check, so the add-in is set up even when the user is
+    // neither registered nor on trial.
+    InitializeApp();
+    Registration reg = new Registration();
+    // Check for licensing
+    if (reg.IsRegistered == false && reg.IsOnTrial() == false)
+    {
+        frmRegister registration = new frmRegister();
+        registration.ShowDialog();
+    }
+}
+
+void _helpMenu_Click(CommandBarButton Ctrl,
+  ref bool CancelDefault)
+{
+    System.Diagnostics.Process.Start("http://www.addin-support.example/help.aspx");
+}
+void _reportBugMenu_Click(CommandBarButton Ctrl,
+  ref bool CancelDefault)
+{
+    System.Diagnostics.Process.Start("http://www.addin-support.example/report-a-bug.aspx");
+}
+void _privacyStatementMenu_Click(CommandBarButton Ctrl,
+  ref bool CancelDefault)
+{
+    System.Diagnostics.Process.Start("http://www.addin-support.example/privacy.aspx");
+}
+void _registerMenu_Click(CommandBarButton Ctrl,
+  ref bool CancelDefault)
+{
+    Registration reg = new Registration();
+    if (reg.IsRegistered)
+    {
+        //Registartion page
+        frmRegistered registered = new frmRegistered();
+        registered.ShowDialog();
+    }
+    else
+    {
+        frmRegister registration = new frmRegister();
+        registration.ShowDialog();
+    }
+}
+void _referAFriendMenu_Click(CommandBarButton Ctrl,
+  ref bool CancelDefault)
+{
+    System.Diagnostics.Process.Start("http://www.addin-support.example/refer-a-friend.aspx");
+}
+void _aboutMenu_Click(CommandBarButton Ctrl,
+  ref bool CancelDefault)
+{
+    frmAboutBox about = new frmAboutBox();
+    about.ShowDialog();
+}
+private void Application_NewMailEx(string EntryIDCollection)
+{
+    string[] Ids;
+    string vsIds = EntryIDCollection;
+    // Outlook passes the new items' entry IDs as one comma-separated string.
+    Ids = vsIds.Split(','                      );
+    foreach (string Id in Ids)
+    {
+    };
+}
+private void SetCurrentView()
+{
+    try{        
+    }
+    catch{}
+}
+private static string GetResourceText(string resourceName)
+{
+    Assembly asm = Assembly.GetExecutingAssembly();
+    string[] resourceNames = asm.GetManifestResourceNames();
+    for (int i = 0; i < resourceNames.Length; ++i)
+    {
+        // Resource names are matched without regard to case. Null is returned when no manifest
+        // resource matches.
+        if (String.Compare(resourceName, resourceNames[i],
+             StringComparison.OrdinalIgnoreCase) == 0)
+        {
+            using (StreamReader resourceReader = new StreamReader(
+                       asm.GetManifestResourceStream(resourceNames[i])))
+            {
+                if (resourceReader != null)
+                {
+                    return resourceReader.ReadToEnd();
+                }
+            }
+        }
+    }
+    return null;
+}
+
+private void Application_ItemContextMenuDisplay(CommandBar CommandBar, Selection Selection)
+{
+}
+
+private void setFolloupButton_Click(CommandBarButton Ctrl,
+ref bool CancelDefault)
+{
+    // Without registration or a running trial, the registration form is shown. The action
+    // continues only if the same Registration object reports registered after the dialog closes.
+    Registration reg = new Registration();
+    // Check for licensing
+    if (reg.IsRegistered == false && reg.IsOnTrial() == false)
+    {
+        frmRegister registration = new frmRegister();
+        registration.ShowDialog();
+        if (reg.IsRegistered == false)
+        {
+            return;
+        }
+    }
+    try
+    {
+        // The flag is reset here so that a single context-menu click triggers at most one run.
+        if (ContextClicked == true)
+        {
+            ContextClicked = false;
+            {
+                // Only the first MailItem in the selection is changed. The break after Save stops
+                // the loop, and any non-mail items before it are skipped.
+                foreach (var selectedItem
+                    in Application.ActiveExplorer().Selection)
+                {
+                    var myFolloupItem
+                        = selectedItem as Outlook.MailItem;
+                    if (myFolloupItem != null)
+                    {
+                        // This works as a toggle between the two categories. Null becomes "Follow
+                        // Up", "Follow Up" becomes null, and "Delegate" is replaced by "Follow
+                        // Up". Any other category string is saved unchanged.
+                        if (myFolloupItem.Categories == null)
+                        {
+                            myFolloupItem.Categories = "Follow Up";
+                        }
+                        else if
+                            (myFolloupItem.Categories.ToString().Equals("Follow Up"))
+                        {
+                            myFolloupItem.Categories = null;
+                        }
+                        else if
+                           (myFolloupItem.Categories.ToString().Equals("Delegate"))
+                        {
+                            myFolloupItem.Categories = null;
+                            myFolloupItem.Categories = "Follow Up";
+                        }
+                        myFolloupItem.Save();
+                        break;
+
+                    }
+                }
+            }
+        }
+    }
+    catch
+    {
+    }
+}
+private void setReminderButton_Click(CommandBarButton Ctrl,
+ref bool CancelDefault)
+{
+    Registration reg = new Registration();
+    // Check for licensing
+    if (reg.IsRegistered == false && reg.IsOnTrial() == false)
+    {
+        frmRegister registration = new frmRegister();
+        registration.ShowDialog();
+        if (reg.IsRegistered == false)
+        {
+            return;
+        }
+    }
+    try
+    {
+        if (ContextClicked == true)
+        {
+            ContextClicked = false;
+
+            // When newMail is false, the reminder is set on the selected item through the built-in
+            // control with ID 7578, found on cBar. When newMail is true, frmReminder opens on the
+            // item remembered in objSelectedItem.
+            if (!newMail)
+            {
+                object selectedItem = Application.ActiveExplorer().Selection;
+                Outlook.Application app = new Outlook.Application();
+                // After this loop, selectedItem holds the last non-null item in the selection.
+                // With an empty selection it stays as the Selection object itself.
+                foreach (var item
+                    in Application.ActiveExplorer().Selection)
+                {
+                    if (item != null)
+                    {
+                        selectedItem = item;
+                    }
+                }
+
+                objSelectedItem = selectedItem;
+
+                if (objSelectedItem != null)
+                {
+
+                    CommandBarControl controlPluginPopup = cBar.FindControl(
+                       missing, 7578, missing, missing, true);
+
+                    // FindControl returns null when no control matches. The NullReferenceException
+                    // that follows is swallowed by the catch below.
+                    controlPluginPopup.Execute();
+                    newMail = false;
+                }
+            }
+            else
+            {
+                frmReminder oFrmReminder = new frmReminder(objSelectedItem, newMail);
+                oFrmReminder.ShowDialog();
+                oFrmReminder.BringToFront();
+                newMail = false;
+            }
+            myReminder = true;
+        }
+    }
+    catch
+    {
+    }
+}
+private void delegateButton_Click(CommandBarButton Ctrl,
+ref bool CancelDefault)
+{
+    Registration reg = new Registration();
+    // Check for licensing
+    if (reg.IsRegistered == false && reg.IsOnTrial() == false)
+    {
+        frmRegister registration = new frmRegister();
+        registration.ShowDialog();
+        if (reg.IsRegistered == false)
+        {
+            return;
+        }
+    }
+    try
+    {
+        if (ContextClicked == true)
+        {
+            ContextClicked = false;
+            {
+                foreach (var selectedItem
+                    in Application.ActiveExplorer().Selection)
+                {
+                    var myFolloupItem
+                        = selectedItem as Outlook.MailItem;
+                    if (myFolloupItem != null)
+                    {
+                        // This mirrors the follow-up toggle with the roles swapped. Null becomes
+                        // "Delegate", "Delegate" becomes null, and "Follow Up" is replaced by
+                        // "Delegate". Only the first MailItem in the selection is changed.
+                        if (myFolloupItem.Categories == null)
+                        {
+                            myFolloupItem.Categories = "Delegate";
+                        }
+                        else if
+                            (myFolloupItem.Categories.ToString().Equals("Delegate"))
+                        {
+                            myFolloupItem.Categories = null;
+                        }
+                        else if
+                           (myFolloupItem.Categories.ToString().Equals("Follow Up"))
+                        {
+                            myFolloupItem.Categories = null;
+                            myFolloupItem.Categories = "Delegate";
+                        }
+                        myFolloupItem.Save();
+                        break;
+                    }
+                }
+            }
+        }
+    }
+    catch
+    {
+    }
+}
+
+#region categories
+
+private void GetcategoriesList()
+{
+    try
+    {
+        // Get Outlook NameSpace
+        oMyNamespace
+            = Application.GetNamespace("MAPI");
+        // The cast to CategoriesClass assumes the interop returns that concrete class. If the cast
+        // fails, the outer catch skips everything, including creating the search folders.
+        oCategories
+            = (Outlook.CategoriesClass)oMyNamespace.Categories;
+        int counter = oCategories.Count;
+        try
+        {
+            // Category collections are 1-based. Each loop removes at most one match and then
+            // breaks, because removing an item shifts the indices that follow it.
+            for (int i = 1; i <= oCategories.Count; i++)
+            {
+                // The first dark-blue category is removed whatever its name, so the colour is free
+                // before "Delegate" is re-added in dark blue.
+                if (oCategories[i].Color ==
+                  OlCategoryColor.olCategoryColorDarkBlue)
+                {
+                    oCategories.Remove(i);
+                    break;
+                }
+            }
+            //Remove Delegate flag
+            for (int i = 1; i <= oCategories.Count; i++)
+            {
+                if (oCategories[i].Name == "Delegate")
+                {
+                    oCategories.Remove(i);
+                    break;
+                }
+            }
+            for (int i = 1; i <= oCategories.Count; i++)
+            {
+                // The same applies to dark red, which is freed before "Follow Up" is re-added with
+                // it.
+                if (oCategories[i].Color ==
+                    OlCategoryColor.olCategoryColorDarkRed)
+                {
+                    oCategories.Remove(i);
+                    break;
+                }
+            }
+
+            for (int i = 1; i <= oCategories.Count; i++)
+            {
+                if (oCategories[i].Name ==
+                   "Follow Up")
+                {
+                    oCategories.Remove(i);
+                    break;
+                }
+            }
+
+            // Both categories are created again with fixed colours. Any failure in the removals or
+            // additions is swallowed, and the search folders are still created afterwards.
+            oCategories.Add("Follow Up",
+                       OlCategoryColor.olCategoryColorDarkRed,
+                       null);
+            oCategories.Add("Delegate",
+                       OlCategoryColor.olCategoryColorDarkBlue,
+                       null);
+        }
+        catch { }
+        CreateSearchFolders();
+    }
+    catch
+    {
+    }
+}
+
+#endregion
+
+void Items_ItemAdd(object Item)
+{
+    try
+    {
+        Outlook.MailItem oNotificationItem = (Outlook.MailItem)Item;
+
+        // A positive oNewMailTasktype marks the next added item for flagging. The type is reset to
+        // zero after one item is handled, so only a single item is flagged per request.
+        if (oNewMailTasktype >= 1)
+        {
+            Outlook.UserProperty oProp;
+            // The user property is created fresh, so its Value is read before anything assigns it.
+            // The same value is then used for the reminder time, the start date and the due date.
+            oProp = oNotificationItem.UserProperties.Add("MyFollwUpTime",
+            Outlook.OlUserPropertyType.olDateTime, false, missing);
+            oNotificationItem.ReminderTime
+                = Convert.ToDateTime(oProp.Value);
+            oNotificationItem.MarkAsTask
+                (Outlook.OlMarkInterval.olMarkNoDate);
+            oNotificationItem.ReminderSet = true;
+            oNotificationItem.FlagRequest = "Remind Me:";
+            oNotificationItem.TaskStartDate
+                = Convert.ToDateTime(oProp.Value);
+            oNotificationItem.TaskDueDate
+                = Convert.ToDateTime(oProp.Value);
+            oNotificationItem.Save();
+            oNewMailTasktype = 0;
+        }
+    }
+    catch
+    {
+    }
+}
+
+private void SortFolderBeforeSentItems
+    (Outlook.NavigationFolder objFolder,
+    Outlook.NavigationFolders objFolders)
+{
+    int indx;
+    // Navigation folders use 1-based positions. The new folder takes the position of the first
+    // folder whose display name contains "Sent Items", which places it just before that folder. If
+    // no such folder exists, the position is left unchanged.
+    for (indx = 1; indx <= objFolders.Count; indx++)
+    {
+        NavigationFolder objTempFolder = objFolders[indx];
+        if (objTempFolder.DisplayName.IndexOf("Sent Items") > -1)
+        {
+            objFolder.Position = objTempFolder.Position;
+            return;
+        }
+    }
+}
+
+private void CreateSearchFolders()
+{
+    // The navigation group is resolved outside the try block, so an exception from the explorer or
+    // navigation pane escapes to the caller. That caller is GetcategoriesList, whose catch
+    // swallows it.
+    Microsoft.Office.Interop.Outlook.NavigationPane navPane
+        = Application.ActiveExplorer().NavigationPane;
+
+    Microsoft.Office.Interop.Outlook.MailModule mailModule
+        = (Microsoft.Office.Interop.Outlook.MailModule)
+        navPane.Modules.GetNavigationModule(
+        Microsoft.Office.Interop.Outlook.OlNavigationModuleType.
+        olModuleMail);
+
+    Microsoft.Office.Interop.Outlook.NavigationGroup foldersGroup
+        = mailModule.NavigationGroups.GetDefaultNavigationGroup
+        (Microsoft.Office.Interop.Outlook.OlGroupType.
+         olFavoriteFoldersGroup);
+
+    try
+    {
+        StringBuilder strBuilder = new StringBuilder();
+
+        String scopeString = BuildScopeString();
+        String strSearch = BuildFromString("Follow Up");
+        Outlook.Search searchRead;
+        try
+        {
+            // If AdvancedSearch throws, searchRead is set to null. The Save call that follows then
+            // throws, and the outer catch ends the whole method, so the Delegate folder is not
+            // created either.
+            searchRead = Application.AdvancedSearch
+              (scopeString, strSearch, true, null);
+        }
+        catch
+        {
+            searchRead = null;
+        }
+
+        // Save creates a search folder with this display name, and ThisAddIn_FolderSwitch checks
+        // for this same name.
+        Outlook.MAPIFolder webFolder = searchRead.Save("Follow Up");
+
+        // The resource name must match a manifest resource, though the case may differ.
+        // GetResourceText returns null when nothing matches.
+        strv = GetResourceText("OutLookNewAddins.DefaultView.xml.xml");
+
+        webFolder.CurrentView.XML = strv;
+        webFolder.CurrentView.Apply();
+        webFolder.CurrentView.Save();
+        NavigationFolder outlookFolder = foldersGroup.NavigationFolders.Add(webFolder);
+
+        
+        SortFolderBeforeSentItems(outlookFolder, foldersGroup.NavigationFolders);
+
+
+        // ShowItemCount is set here after the folder has been added and sorted. For the Delegate
+        // folder below, it is set before the Add.
+        webFolder.ShowItemCount = Microsoft.Office.Interop.Outlook.OlShowItemCount.olShowTotalItemCount;
+
+        string strSearch1 = BuildFromString("Delegate");
+
+        try
+        {
+            searchRead = Application.AdvancedSearch(scopeString,
+            strSearch1, true, null);
+        }
+        catch
+        {
+            searchRead = null;
+        }
+
+        webFolder = searchRead.Save("Delegate");
+
+        strv = GetResourceText("OutLookNewAddins.DefaultView.xml.xml");
+
+        webFolder.CurrentView.XML = strv;
+        webFolder.CurrentView.Apply();
+        webFolder.CurrentView.Save();
+
+        webFolder.ShowItemCount 
+            = Microsoft.Office.Interop.Outlook.OlShowItemCount.olShowTotalItemCount;
+        outlookFolder = foldersGroup.NavigationFolders.Add(webFolder);
+
+        SortFolderBeforeSentItems(outlookFolder, foldersGroup.NavigationFolders);
+
+    }
+    catch
+    {
+    }
+}
+
+private string BuildFromString(string searchFolder)
+{
+    StringBuilder strBuilder = new StringBuilder();
+
+    switch (searchFolder)
+    {
+        case "Delegate":
+            // Builds a DASL filter on the Keywords property, which holds the categories. Example:
+            // "Follow Up" gives (("urn:schemas-microsoft-com:office:office#Keywords" = 'Follow
+            // Up')). Any other folder name gives an empty string.
+            strBuilder.AppendFormat("(({0}",
+                Quote("urn:schemas-microsoft-com:office:office#Keywords"));
+            strBuilder.AppendFormat(" = 'Delegate'))");
+            break;
+        case "Follow Up":
+            strBuilder.AppendFormat("(({0}",
+                Quote("urn:schemas-microsoft-com:office:office#Keywords"));
+            strBuilder.AppendFormat(" = 'Follow Up'))");
+            break;
+
+        default:
+            break;
+    }
+
+    return strBuilder.ToString();
+}
+
+private string BuildScopeString()
+{
+    // The search scope is the store root above the Inbox, so that every folder in the default
+    // store is searched.
+    Outlook.MAPIFolder inbox
+        = oMyNamespace.GetDefaultFolder
+        (Microsoft.Office.Interop.
+         Outlook.OlDefaultFolders.olFolderInbox);
+
+    Outlook.MAPIFolder parentFolder
+        = (Outlook.MAPIFolder)inbox.Parent;
+    // The folder path is wrapped in single quotes as AdvancedSearch expects for scope. A quote
+    // inside the path is not escaped.
+    return SQLQuote(parentFolder.FolderPath);
+}
+
+#region searchconst
+
+private string Quote(string Data)
+{
+    // The quote array is never used. The double quotes come from the Append calls below.
+    char[] quote = Encoding.ASCII.GetChars(new byte[] { 34 });
+
+    StringBuilder sb = new StringBuilder();
+
+    sb.Append('"');
+    sb.Append(Data);
+    sb.Append('"');
+
+    return sb.ToString();
+}
+private string SQLQuote(string Data)
+{
+    StringBuilder sb = new StringBuilder();
+
+    sb.Append("'");
+    sb.Append(Data);
+    sb.Append("'");
+
+    return sb.ToString();
+}
+#endregion
+
+private void ThisAddIn_FolderSwitch()
+{
+    Outlook.MAPIFolder oFolderIn
+        = Application.ActiveExplorer().CurrentFolder
+        as Outlook.MAPIFolder;
+
+    // This is a name match only, so any folder called "Delegate" or "Follow Up" qualifies, not
+    // just the search folders.
+    if (
+        (oFolderIn.Name == "Delegate") ||
+        (oFolderIn.Name == "Follow Up")
+        )
+        SetCurrentView();
+    oFolderIn = null;
+}
+private void m_Inspectors_NewInspector
+    (Microsoft.Office.Interop.Outlook.Inspector Inspector)
+{
+    OutlookItem outlookItem = new OutlookItem
+        (Inspector.CurrentItem);
+    // Only mail inspectors are tracked. Each inspector is wrapped once, since FindOutlookInspector
+    // returns an existing wrapper.
+    if (outlookItem.Class
+        == Microsoft.Office.Interop.Outlook.OlObjectClass.olMail)
+    {
+        OutlookInspectorNew oi = null;
+        oi = FindOutlookInspector(Inspector);
+
+        if (oi == null)
+        {
+            // The static per-window state is reset when a new mail window opens, so state left
+            // over from an earlier window does not carry across.
+            oMailType = string.Empty;
+            oMailRemindMe = false;
+            OutlookInspectorNew windownew = new OutlookInspectorNew(Inspector);
+            windownew.Close += new EventHandler(windownew_Close);
+            windownew.InvalidateControl += new EventHandler<OutlookInspectorNew.InvalidateEventArgs>
+                (windownew_InvalidateControl);
+            // A wrapper stays in m_WindowsNew until its Close event calls windownew_Close.
+            m_WindowsNew.Add(windownew);
+            GetSentItemsFolder();
+        }
+
+
+
+    }
+}
+private void Application_ItemSend(object Item, ref bool Cancel)
+{
+    oMailType = null;
+}
+
+void windownew_InvalidateControl(object sender, OutlookInspectorNew.InvalidateEventArgs e)
+{
+    // m_Ribbon stays null until the ribbon has loaded, so invalidation requests that arrive before
+    // then are dropped.
+    if (m_Ribbon != null) m_Ribbon.InvalidateControl(e.ControlID);
+    
+}
+void windownew_Close(object sender, EventArgs e)
+{
+    try
+    {
+        OutlookInspectorNew windownew = (OutlookInspectorNew)sender;
+        // The handler is detached before the wrapper is removed from the list, so the list and the
+        // event no longer keep the closed window's wrapper alive.
+        windownew.Close -= new EventHandler(windownew_Close);
+        m_WindowsNew.Remove(windownew);
+    }
+    catch { }
+}
+
+void btn3_Click(Microsoft.Office.Core.CommandBarButton Ctrl,
+ref bool CancelDefault)
+{
+    Registration reg = new Registration();
+    // Check for licensing
+    if (reg.IsRegistered == false && reg.IsOnTrial() == false)
+    {
+        frmRegister registration = new frmRegister();
+        registration.ShowDialog();
+        if (reg.IsRegistered == false)
+        {
+            return;
+        }
+    }
+
+    Outlook.Explorer objExplorer
+        = Application.ActiveExplorer();
+    MAPIFolder currentFolder
+      = objExplorer.CurrentFolder;
+    Outlook.View currentView = currentFolder.CurrentView;
+    
+    // The shared handler acts on its button Tag. Only "btnReminder" opens the reminder form, but
+    // every click refreshes the ribbon controls.
+    if (((Microsoft.Office.Core._CommandBarButton)(Ctrl)).Tag == "btnReminder")
+    {
+        if (!newMail)
+        {
+            object selectedItem = objExplorer.Selection;
+            Outlook.Application app = new Outlook.Application();
+            foreach (var item
+                in Application.ActiveExplorer().Selection)
+            {
+                if (item != null)
+                {
+                    selectedItem = item;
+                }
+            }
+
+            objSelectedItem = selectedItem;
+
+            if (objSelectedItem != null)
+            {
+                frmReminder oFrmReminder = new frmReminder(objSelectedItem, newMail);
+                oFrmReminder.ShowDialog();
+                oFrmReminder.BringToFront();
+                newMail = false;
+            }
+        }
+        else
+        {
+            frmReminder oFrmReminder = new frmReminder(objSelectedItem, newMail);
+            oFrmReminder.ShowDialog();
+            oFrmReminder.BringToFront();
+            newMail = false;
+        }
+        myReminder = true;
+
+    }
+    RefershRibbonControls();
+}
+
+private void RefershRibbonControls()
+{
+    // Compose windows use control IDs ending in "1". All other cases refresh the read or explorer
+    // controls.
+    if (oMailType == "Compose")
+    {
+        Globals.ThisAddIn.ribbon.Refresh("FollowUp1");
+        Globals.ThisAddIn.ribbon.Refresh("Delegate1");
+        Globals.ThisAddIn.ribbon.Refresh("SetReminder1");
+    }
+    else
+    {
+        Globals.ThisAddIn.ribbon.Refresh("SetReminder");
+        Globals.ThisAddIn.ribbon.Refresh("FollowUp");
+        Globals.ThisAddIn.ribbon.Refresh("Delegate");
+    }
+}
+
+
+void btn2_Click(Microsoft.Office.Core.CommandBarButton Ctrl,
+ref bool CancelDefault)
+{
+    Registration reg = new Registration();
+    // Check for licensing
+    if (reg.IsRegistered == false && reg.IsOnTrial() == false)
+    {
+        frmRegister registration = new frmRegister();
+        registration.ShowDialog();
+        if (reg.IsRegistered == false)
+        {
+            return;
+        }
+    }
+    if (((Microsoft.Office.Core._CommandBarButton)(Ctrl)).Tag == "btnDelegate")
+    {
+        // Unlike the context-menu handlers, this version toggles every selected MailItem, not only
+        // the first.
+        foreach (var selectedItem
+            in Application.ActiveExplorer().Selection)
+        {
+            var myFolloupItem = selectedItem
+                as Microsoft.Office.Interop.Outlook.MailItem;
+
+            if (myFolloupItem != null)
+            {
+                if (myFolloupItem.Categories == null)
+                {
+                    myFolloupItem.Categories = "Delegate";
+                }
+                else if
+                    (myFolloupItem.Categories.ToString().Equals("Delegate"))
+                {
+                    myFolloupItem.Categories = null;
+                }
+                else if
+                   (myFolloupItem.Categories.ToString().Equals("Follow Up"))
+                {
+                    myFolloupItem.Categories = null;
+                    myFolloupItem.Categories = "Delegate";
+                }
+                myFolloupItem.Save();
+            }
+        }
+    }
+}
+void btn1_Click(Microsoft.Office.Core.CommandBarButton Ctrl,
+ref bool CancelDefault)
+{
+    Registration reg = new Registration();
+    // Check for licensing
+    if (reg.IsRegistered == false && reg.IsOnTrial() == false)
+    {
+        frmRegister registration = new frmRegister();
+        registration.ShowDialog();
+        if (reg.IsRegistered == false)
+        {
+            return;
+        }
+    }
+    if (((Microsoft.Office.Core._CommandBarButton)(Ctrl)).Tag == "btnFollowUp")
+    {
+        // This also toggles every selected MailItem, using the same rules as
+        // setFolloupButton_Click.
+        foreach (var selectedItem
+            in Application.ActiveExplorer().Selection)
+        {
+            var myFolloupItem = selectedItem
+                as Microsoft.Office.Interop.Outlook.MailItem;
+
+            if (myFolloupItem != null)
+            {
+                if (myFolloupItem.Categories == null)
+                {
+                    myFolloupItem.Categories = "Follow Up";
+                }
+                else if
+                    (myFolloupItem.Categories.ToString().Equals("Follow Up"))
+                {
+                    myFolloupItem.Categories = null;
+                }
+                else if
+                   (myFolloupItem.Categories.ToString().Equals("Delegate"))
+                {
+                    myFolloupItem.Categories = null;
+                    myFolloupItem.Categories = "Follow Up";
+                }
+                myFolloupItem.Save();
+            }
+        }
+    }
+}
+
+
+internal static OutlookInspectorNew FindOutlookInspector(object window)
+{
+    foreach (OutlookInspectorNew windownew in m_WindowsNew)
+    {
+        // The match uses reference equality with the Inspector passed to NewInspector. Null is
+        // returned when no wrapper is found.
+        if (windownew.Window == window)
+        {
+            return windownew;
+        }
+    }
+    return null;
+}
+#region VSTO Generated Code
+
+/// <summary>
+/// Required method for Designer support - do not modify
+/// the contents of this method with the code editor.
+/// </summary>
+private void InternalStartup()
+{
+    this.Startup += new System.EventHandler(ThisAddIn_Startup);
+    this.Shutdown += new System.EventHandler(this.ThisAddIn_Shutdown);
+}
+
+#endregion
+
+}
+}

@@ -17,12 +17,30 @@ namespace OutLookNewAddins {
         public event System.EventHandler MailitemCatchanged;
 
         /// <summary>
+        /// Joins the mail window: its mail's Open and Close, and the add-in's toolbar on it.
+        /// </summary>
+        public OutlookInspectorNew(Outlook.Inspector inspector) {
+            m_WindowsNew = inspector;
+            m_Mail = (Outlook.MailItem)inspector.CurrentItem;
+            ((Outlook.ItemEvents_10_Event)m_Mail).Open += new Outlook.ItemEvents_10_OpenEventHandler(m_Mail_Open);
+            ((Outlook.ItemEvents_10_Event)m_Mail).Close += new Outlook.ItemEvents_10_CloseEventHandler(m_Mail_Close);
+            cbWidget = inspector.CommandBars.Add(OutLookNewAddins.Properties.Resources.CommandBarName, Office.MsoBarPosition.msoBarTop, false, true);
+            delegateButton = ThisAddIn.AddButton(cbWidget.Controls, "Delegate", null, delegateButton_Click);
+            setreminderButton = ThisAddIn.AddButton(cbWidget.Controls, "Set Reminder", null, setreminderButton_Click);
+            folloupButton = ThisAddIn.AddButton(cbWidget.Controls, "Follow Up", null, folloupButton_Click);
+            cbWidget.Visible = true;
+        }
+
+        /// <summary>
         /// On close the toolbar is removed and the shared mail type is reset to an empty string, so
-        /// a later window does not inherit "Compose".
+        /// a later window does not inherit "Compose"; Close lets ThisAddIn drop the window.
         /// </summary>
         private void m_Mail_Close(ref bool Cancel) {
             RemoveColorWidgets();
             ThisAddIn.oMailType = "";
+            if (Close != null) {
+                Close(this, EventArgs.Empty);
+            }
         }
 
         private void m_Mail_Open(ref bool Cancel) {

@@ -341,6 +341,70 @@ private void ThisAddIn_Startup(object sender, System.EventArgs e)
     }
 }
 
+private void ThisAddIn_Shutdown(object sender, System.EventArgs e)
+{
+}
+
+/// <summary>
+/// Joins the add-in to Outlook: its events, the categories and search folders, the explorer
+/// toolbar and the add-in's menu before Help.
+/// </summary>
+private void InitializeApp()
+{
+    m_Inspectors = Application.Inspectors;
+    m_Inspectors.NewInspector += new InspectorsEvents_NewInspectorEventHandler(m_Inspectors_NewInspector);
+    Application.ItemSend += new ApplicationEvents_11_ItemSendEventHandler(Application_ItemSend);
+    Application.NewMailEx += new ApplicationEvents_11_NewMailExEventHandler(Application_NewMailEx);
+    Application.ItemContextMenuDisplay += new ApplicationEvents_11_ItemContextMenuDisplayEventHandler(Application_ItemContextMenuDisplay);
+    explr = Application.ActiveExplorer();
+    explr.FolderSwitch += new ExplorerEvents_10_FolderSwitchEventHandler(ThisAddIn_FolderSwitch);
+    GetcategoriesList();
+
+    // Outlook's built-in control 7578 goes on the toolbar too: the context menu's Set Reminder
+    // finds it there.
+    cBar = explr.CommandBars.Add(OutLookNewAddins.Properties.Resources.CommandBarName, MsoBarPosition.msoBarTop, false, true);
+    btn1 = AddButton(cBar.Controls, "Follow Up", "btnFollowUp", btn1_Click);
+    btn2 = AddButton(cBar.Controls, "Delegate", "btnDelegate", btn2_Click);
+    btn3 = AddButton(cBar.Controls, "Reminder", "btnReminder", btn3_Click);
+    cBar.Controls.Add(MsoControlType.msoControlButton, 7578, missing, missing, true);
+    cBar.Visible = true;
+
+    _menuBar = explr.CommandBars.ActiveMenuBar;
+    _helpMenuIndex = _menuBar.Controls[_MENU_BEFORE].Index;
+    _topMenu = (CommandBarPopup)_menuBar.Controls.Add(MsoControlType.msoControlPopup, missing, missing, _helpMenuIndex, true);
+    _topMenu.Caption = AssemblyTitle;
+    _topMenu.Visible = true;
+    _helpMenuItem = AddButton(_topMenu.Controls, "Help", null, _helpMenu_Click);
+    _reportMenuItem = AddButton(_topMenu.Controls, "Report a Bug", null, _reportBugMenu_Click);
+    _privacyMenuItem = AddButton(_topMenu.Controls, "Privacy Statement", null, _privacyStatementMenu_Click);
+    _registerMenuItem = AddButton(_topMenu.Controls, "Register", null, _registerMenu_Click);
+    _referMenuItem = AddButton(_topMenu.Controls, "Refer a Friend", null, _referAFriendMenu_Click);
+    _aboutMenuItem = AddButton(_topMenu.Controls, "About", null, _aboutMenu_Click);
+}
+
+internal static CommandBarButton AddButton(CommandBarControls controls, string caption, string tag,
+    _CommandBarButtonEvents_ClickEventHandler click)
+{
+    CommandBarButton button = (CommandBarButton)controls.Add(MsoControlType.msoControlButton, Type.Missing, Type.Missing, Type.Missing, true);
+    button.Style = MsoButtonStyle.msoButtonCaption;
+    button.Caption = caption;
+    button.Tag = tag;
+    button.Click += click;
+    return button;
+}
+
+/// <summary>
+/// Sent Items' ItemAdd flags a sent follow-up (Items_ItemAdd); it is joined once.
+/// </summary>
+private void GetSentItemsFolder()
+{
+    if (oSent == null)
+    {
+        oSent = (Folder)Application.GetNamespace("MAPI").GetDefaultFolder(OlDefaultFolders.olFolderSentMail);
+        oSent.Items.ItemAdd += new ItemsEvents_ItemAddEventHandler(Items_ItemAdd);
+    }
+}
+
 void _helpMenu_Click(CommandBarButton Ctrl,
   ref bool CancelDefault)
 {
@@ -396,6 +460,9 @@ private void Application_NewMailEx(string EntryIDCollection)
 private void SetCurrentView()
 {
     try{        
+        strView = (Outlook.View)explr.CurrentView;
+        strView.XML = strv;
+        strView.Apply();
     }
     catch{}
 }
@@ -425,6 +492,10 @@ private static string GetResourceText(string resourceName)
 
 private void Application_ItemContextMenuDisplay(CommandBar CommandBar, Selection Selection)
 {
+    AddButton(CommandBar.Controls, "Follow Up", null, setFolloupButton_Click);
+    AddButton(CommandBar.Controls, "Set Reminder", null, setReminderButton_Click);
+    AddButton(CommandBar.Controls, "Delegate", null, delegateButton_Click);
+    ContextClicked = true;
 }
 
 private void setFolloupButton_Click(CommandBarButton Ctrl,

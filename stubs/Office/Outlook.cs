@@ -87,7 +87,7 @@ namespace Microsoft.Office.Interop.Outlook
 
         public Search AdvancedSearch(string Scope, object Filter, object SearchSubFolders, object Tag)
         {
-            return new Search(Scope, (string)Filter);
+            return new Search();
         }
 
         /// <summary>What the mail server does: a mail comes into the Inbox, then NewMailEx.</summary>
@@ -260,8 +260,6 @@ namespace Microsoft.Office.Interop.Outlook
 
         public event ItemsEvents_ItemAddEventHandler ItemAdd;
 
-        public int Count { get { return List.Count; } }
-
         public object this[object Index]
         {
             get { return List[(int)Index - 1]; }
@@ -280,17 +278,12 @@ namespace Microsoft.Office.Interop.Outlook
         }
     }
 
+    /// <summary>What is found is not kept: nothing reads a search folder's items.</summary>
     public class Search
     {
-        internal Search(string scope, string filter)
+        internal Search()
         {
-            Scope = scope;
-            Filter = filter;
         }
-
-        public string Scope { get; private set; }
-
-        public string Filter { get; private set; }
 
         /// <summary>Saves the search as a search folder with that name.</summary>
         public MAPIFolder Save(string Name)
@@ -302,8 +295,6 @@ namespace Microsoft.Office.Interop.Outlook
     public class Selection : IEnumerable
     {
         internal readonly List<object> List = new List<object>();
-
-        public int Count { get { return List.Count; } }
 
         public IEnumerator GetEnumerator()
         {

@@ -735,6 +735,7 @@ namespace OutLookNewAddins
                 if (error)
                 {
                     MessageBox.Show("You must specify a valid date and/or time." + "Check your entries in this dialog box to verify they represent a valid date and/or time.", "Microsoft Office Outlook");
+                    error = false;
                     return;
                 }
             }

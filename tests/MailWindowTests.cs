@@ -68,14 +68,18 @@ namespace OutLookNewAddins.Tests
         }
 
         [Fact]
-        public void WindowToolbarFollowUpOnANewMessage_TogglesTheDraftsFlag()
+        public void WindowToolbarFollowUpOnANewMessage_SetsTheDraftsReminderTwoDaysOn_AndClearsIt()
         {
             Outlook.MailItem draft = NewMessage();
+            DateTime clicked = DateTime.Now;
             Host.ClickWindow("Follow Up");
             Assert.True(ThisAddIn.oSelectFolloup);
+            Assert.True(draft.ReminderSet);
+            Assert.InRange(draft.ReminderTime, clicked.AddDays(2), DateTime.Now.AddDays(2));
             draft.FlagRequest = "Follow up";
             Host.ClickWindow("Follow Up");
             Assert.False(ThisAddIn.oSelectFolloup);
+            Assert.False(draft.ReminderSet);
             Assert.Null(draft.FlagRequest);
         }
 
@@ -94,15 +98,15 @@ namespace OutLookNewAddins.Tests
         }
 
         [Fact]
-        public void ClosingAMailWindow_RemovesItsToolbar_DropsIt_AndResetsTheMailType()
+        public void ClosingAMailWindow_RemovesOnlyItsToolbar_DropsIt_AndResetsTheMailType()
         {
             IList windows = (IList)typeof(ThisAddIn).GetField("m_WindowsNew", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             Host.Open(Mail("a"));
             Outlook.Inspector window = Host.Application.ActiveInspector();
-            Assert.Equal(new[] { "Add-Ins" }, window.CommandBars.Cast<CommandBar>().Select(bar => bar.Name));
+            Assert.Equal(new[] { "Standard", "Add-Ins" }, window.CommandBars.Cast<CommandBar>().Select(bar => bar.Name));
             int open = windows.Count;
             Host.CloseWindow();
-            Assert.Empty(window.CommandBars);
+            Assert.Equal(new[] { "Standard" }, window.CommandBars.Cast<CommandBar>().Select(bar => bar.Name));
             Assert.Equal(open - 1, windows.Count);
             Assert.Equal("", ThisAddIn.oMailType);
         }

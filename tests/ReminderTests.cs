@@ -50,6 +50,16 @@ namespace OutLookNewAddins.Tests
         }
 
         [Fact]
+        public void AfterATimeItCantRead_TheNextGoodTimeIsTaken()
+        {
+            Outlook.MailItem mail = Mail("a");
+            Host.Select(1);
+            Answering(() => Host.ClickExplorer("Reminder"), Remind(Tomorrow, "noon"), Close, Remind(Tomorrow, "14"));
+            Assert.True(mail.ReminderSet);
+            Assert.Equal(Tomorrow.AddHours(14), mail.ReminderTime);
+        }
+
+        [Fact]
         public void CancelChangesNothing_ClearReminderClearsIt()
         {
             Outlook.MailItem mail = Mail("a");

@@ -374,10 +374,22 @@ namespace Microsoft.Office.Interop.Outlook
     /// <summary>A mail window.</summary>
     public class Inspector
     {
+        /// <summary>
+        /// The window comes with Outlook's "Standard" bar: 21 of Outlook's buttons, then at 22 the
+        /// Follow Up popup of its flag commands. They are built-in commands (Id 0: the stand-in
+        /// doesn't number them), there to be found and doing nothing when run.
+        /// </summary>
         internal Inspector(MailItem item)
         {
             CurrentItem = item;
             CommandBars = new CommandBars();
+            CommandBar standard = CommandBars.Add("Standard", MsoBarPosition.msoBarTop, false, false);
+            for (int button = 1; button < 22; button++)
+                standard.Controls.Add(MsoControlType.msoControlButton, 0, Type.Missing, Type.Missing, false);
+            CommandBarPopup followUp = (CommandBarPopup)standard.Controls.Add(MsoControlType.msoControlPopup, 0, Type.Missing, Type.Missing, false);
+            followUp.Caption = "Follow &Up";
+            foreach (string flag in new string[] { "&Today", "To&morrow", "This &Week", "&Next Week", "No D&ate", "&Custom...", "Add &Reminder...", "Mark Co&mplete", "&Clear Flag" })
+                followUp.Controls.Add(MsoControlType.msoControlButton, 0, Type.Missing, Type.Missing, false).Caption = flag;
         }
 
         public object CurrentItem { get; private set; }

@@ -32,8 +32,8 @@ namespace OutLookNewAddins
             else if (ribbonID == "Microsoft.Outlook.Mail.Compose")
             {
                 // oMailType is a single static shared by all windows, and it is set only when the
-                // ribbon XML is loaded. Later refresh and pressed-state decisions rely on
-                // whichever window type was loaded last.
+                // ribbon XML is loaded. The ribbon's own refresh and pressed-state callbacks judge
+                // the item instead, since another window may have loaded its ribbon since.
                 ThisAddIn.oMailType = "Compose";
                 return GetResourceText("OutLookNewAddins.OutlookAddinNew.xml");
             }
@@ -119,8 +119,9 @@ namespace OutLookNewAddins
         private void RefershRibbonControls(MailItem mailItem)
         {
             // Compose and read ribbons use different control ids (with and without the "1"
-            // suffix), so only the set that belongs to the current window is invalidated.
-            if (ThisAddIn.oMailType == "Compose")
+            // suffix), so only the set that belongs to the item's window is invalidated: a message
+            // not yet sent is in a compose window.
+            if (!mailItem.Sent)
             {
                 Globals.ThisAddIn.ribbon.Refresh("FollowUp1");
                 Globals.ThisAddIn.ribbon.Refresh("Delegate1");
@@ -312,13 +313,13 @@ namespace OutLookNewAddins
                     case "SetReminder1":
                     case "SetReminder":
 
-                        // A compose item also counts as reminded when a flag request exists or the
-                        // shared oMailRemindMe flag is set. This flag is static and is not tied to
-                        // this particular item.
-                        if (ThisAddIn.oMailType == "Compose")
+                        // A compose item (one not yet sent) also counts as reminded when a flag
+                        // request exists or the shared oMailRemindMe flag is set. This flag is
+                        // static and is not tied to this particular item.
+                        if (!Currentitem.Sent)
                         {
                             isPresed = false;
-                            if (Currentitem.ReminderSet || Currentitem.FlagRequest != null || ThisAddIn.oMailRemindMe)
+                            if (Currentitem.ReminderSet || !string.IsNullOrEmpty(Currentitem.FlagRequest) || ThisAddIn.oMailRemindMe)
                                 isPresed = true;
                         }
                         else

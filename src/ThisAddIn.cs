@@ -44,7 +44,7 @@ namespace OutLookNewAddins
         private string strv;
         private Outlook.View strView;
         private Outlook.NameSpace oMyNamespace;
-        private Outlook.CategoriesClass oCategories;
+        private Outlook.Categories oCategories;
         private bool ContextClicked = false;
         private bool g_CustomTBItemsClicked = false;
 
@@ -692,10 +692,8 @@ private void GetcategoriesList()
         // Get Outlook NameSpace
         oMyNamespace
             = Application.GetNamespace("MAPI");
-        // The cast to CategoriesClass assumes the interop returns that concrete class. If the cast
-        // fails, the outer catch skips everything, including creating the search folders.
         oCategories
-            = (Outlook.CategoriesClass)oMyNamespace.Categories;
+            = oMyNamespace.Categories;
         int counter = oCategories.Count;
         try
         {
@@ -703,10 +701,9 @@ private void GetcategoriesList()
             // breaks, because removing an item shifts the indices that follow it.
             for (int i = 1; i <= oCategories.Count; i++)
             {
-                // The first dark-blue category is removed whatever its name, so the colour is free
-                // before "Delegate" is re-added in dark blue.
+                // The first dark-blue "Delegate" is removed; a user's own dark-blue category stays.
                 if (oCategories[i].Color ==
-                  OlCategoryColor.olCategoryColorDarkBlue)
+                  OlCategoryColor.olCategoryColorDarkBlue && oCategories[i].Name == "Delegate")
                 {
                     oCategories.Remove(i);
                     break;
@@ -723,10 +720,9 @@ private void GetcategoriesList()
             }
             for (int i = 1; i <= oCategories.Count; i++)
             {
-                // The same applies to dark red, which is freed before "Follow Up" is re-added with
-                // it.
+                // The same applies to a dark-red "Follow Up".
                 if (oCategories[i].Color ==
-                    OlCategoryColor.olCategoryColorDarkRed)
+                    OlCategoryColor.olCategoryColorDarkRed && oCategories[i].Name == "Follow Up")
                 {
                     oCategories.Remove(i);
                     break;
@@ -773,10 +769,9 @@ void Items_ItemAdd(object Item)
         if (oNewMailTasktype >= 1)
         {
             Outlook.UserProperty oProp;
-            // The user property is created fresh, so its Value is read before anything assigns it.
-            // The same value is then used for the reminder time, the start date and the due date.
-            oProp = oNotificationItem.UserProperties.Add("MyFollwUpTime",
-            Outlook.OlUserPropertyType.olDateTime, false, missing);
+            // The time the reminder dialog stored on the message is used for the reminder time,
+            // the start date and the due date. An item without it is left alone.
+            oProp = oNotificationItem.UserProperties.Find("MyFollwUpTime", missing);
             oNotificationItem.ReminderTime
                 = Convert.ToDateTime(oProp.Value);
             oNotificationItem.MarkAsTask
@@ -945,8 +940,8 @@ private string BuildScopeString()
 
     Outlook.MAPIFolder parentFolder
         = (Outlook.MAPIFolder)inbox.Parent;
-    // The folder path is wrapped in single quotes as AdvancedSearch expects for scope. A quote
-    // inside the path is not escaped.
+    // The folder path is wrapped in single quotes as AdvancedSearch expects for scope; a quote
+    // inside the path is doubled.
     return SQLQuote(parentFolder.FolderPath);
 }
 
@@ -970,7 +965,7 @@ private string SQLQuote(string Data)
     StringBuilder sb = new StringBuilder();
 
     sb.Append("'");
-    sb.Append(Data);
+    sb.Append(Data.Replace("'", "''"));
     sb.Append("'");
 
     return sb.ToString();
@@ -1076,7 +1071,7 @@ ref bool CancelDefault)
     {
         if (!newMail)
         {
-            object selectedItem = objExplorer.Selection;
+            object selectedItem = null;
             Outlook.Application app = new Outlook.Application();
             foreach (var item
                 in Application.ActiveExplorer().Selection)

@@ -47,7 +47,7 @@ namespace OutLookNewAddins
                 // every other mode it is hidden.
                 if (ThisAddIn.oMailType == "Compose")
                 {
-                    if (mailItem.FlagRequest != null)
+                    if (!string.IsNullOrEmpty(mailItem.FlagRequest))
                         this.chkRemindAllRecipent.Checked = true;
                 }
                 else
@@ -78,7 +78,7 @@ namespace OutLookNewAddins
                 // An active reminder on a read message wins over the stored property.
                 if (ThisAddIn.oMailType!="Compose" && mailItem.ReminderSet)
                     dtReminderTime = mailItem.ReminderTime;
-                if (ThisAddIn.oMailType == "Compose" && mailItem.FlagRequest != null)
+                if (ThisAddIn.oMailType == "Compose" && !string.IsNullOrEmpty(mailItem.FlagRequest))
                     dtReminderTime = mailItem.ReminderTime;
 
                 string[] rt;
@@ -287,8 +287,8 @@ namespace OutLookNewAddins
                     chkString = chkString + d;
                 }
                 strChk = chkString.Split(':');
-                // No colon. Worked example: "930PM" leaves "930". The hour "93" is over 23, so it
-                // is re-split into hour "9" and minutes "30", giving "9:30 PM".
+                // No colon. Worked example: "930PM" leaves "930", read as hour "9" and minutes "30",
+                // giving "9:30 PM".
                 if (strChk.Length == 1)
                 {
                     string strhour = string.Empty;
@@ -320,12 +320,11 @@ namespace OutLookNewAddins
                     }
                     if (checkTime.Length == 3)
                     {
-                        strhour = checkTime.Substring(0, 2);
-                        strminutes = checkTime.Substring(2, 1);
+                        strhour = checkTime.Substring(0, 1);
+                        strminutes = checkTime.Substring(1, 2);
                         
-                        // This must run before the ToInt32 check below. For "4PM" the first split
-                        // gives hour "4P", which would throw. After it the hour is "4" and the
-                        // minutes are "PM", and that later yields "4:00 PM".
+                        // For "4PM" the hour is "4" and the minutes are "PM", and that later
+                        // yields "4:00 PM".
                         if (checkTime.ToUpper().Contains("AM") || checkTime.ToUpper().Contains("PM"))
                         {
                             strhour = checkTime.Substring(0, 1);
@@ -439,6 +438,10 @@ namespace OutLookNewAddins
                     if (Convert.ToInt32(strChk[0]) < 24 && Convert.ToInt32(strChk[1]) <= 59)
                     {
                         this.gSelectedTime = this.CheckDateformat(strChk[0]);
+                        // A 24-hour hour from 13 to 23 is PM, whatever designator was typed or
+                        // appended.
+                        if (Convert.ToInt32(strChk[0]) > 12)
+                            strAmlPmm = "PM";
                         if (strAmlPmm == "AM" || strAmlPmm == "PM")
                             this.gSelectedTime = this.gSelectedTime + ":" + strChk[1] + " " + strAmlPmm;
                         else
@@ -775,9 +778,9 @@ namespace OutLookNewAddins
                 this.cmbReminderTime.Text = "";
                 try
                 {
-                    // This removes the first user property by index. The catch covers an item that
-                    // has none.
-                    mailItem.UserProperties.Remove(1);
+                    // This removes the stored follow-up time. The catch covers an item that has
+                    // none.
+                    mailItem.UserProperties.Find("MyFollwUpTime", Type.Missing).Delete();
                 }
                 catch
                 {

@@ -95,6 +95,13 @@ namespace OutLookNewAddins.Tests
             Assert.True(sent.ReminderSet);
             Assert.True(sent.IsMarkedAsTask);
             Assert.Equal(Tomorrow.AddHours(21.5), sent.ReminderTime);
+            NewMessage();
+            Answering(() => Host.ClickRibbon("SetReminder1"), Remind(Tomorrow, "930pm"));
+            Host.CloseWindow();
+            Outlook.MailItem other = NewMessage();
+            other.Send();
+            Assert.Null(other.FlagRequest);
+            Assert.False(other.ReminderSet);
         }
 
         [Fact]

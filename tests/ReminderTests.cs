@@ -1,6 +1,7 @@
 namespace OutLookNewAddins.Tests
 {
     using System;
+    using System.Linq;
     using System.Windows.Forms;
     using Xunit;
     using Outlook = Microsoft.Office.Interop.Outlook;
@@ -14,6 +15,8 @@ namespace OutLookNewAddins.Tests
         [InlineData("930pm", 21, 30)]
         [InlineData("14", 14, 0)]
         [InlineData("9.30 pm", 21, 30)]
+        [InlineData("14:30 am", 14, 30)]
+        [InlineData("130pm", 13, 30)]
         public void ATypedTime_SetsTheReminderAndATask_AndIsShownAgain(string typed, int hour, int minute)
         {
             Outlook.MailItem mail = Mail("a");
@@ -76,6 +79,10 @@ namespace OutLookNewAddins.Tests
             Assert.False(mail.ReminderSet);
             Assert.False(mail.IsMarkedAsTask);
             Assert.Equal(0, mail.UserProperties.Count);
+            mail.UserProperties.Add("Billed", Outlook.OlUserPropertyType.olDateTime, false, null);
+            Answering(() => Host.ClickExplorer("Reminder"), Remind(Tomorrow, "4:00 PM"));
+            Answering(() => Host.ClickExplorer("Reminder"), Click("btnClearReminder"));
+            Assert.Equal(new[] { "Billed" }, mail.UserProperties.Cast<Outlook.UserProperty>().Select(p => p.Name));
         }
 
         [Fact]
@@ -96,6 +103,17 @@ namespace OutLookNewAddins.Tests
             Assert.Equal(0, ThisAddIn.oNewMailTasktype);
             Assert.Equal("Reminder: " + at.ToLongDateString() + " 4:00 PM", all.FlagRequest);
             Assert.True(all.ReminderSet);
+            Outlook.MailItem none = (Outlook.MailItem)Host.Application.CreateItem(Outlook.OlItemType.olMailItem);
+            // Outlook gives a message without a flag request an empty text.
+            none.FlagRequest = "";
+            Host.Open(none);
+            bool allRecipients = true;
+            Answering(() => Host.ClickRibbon("SetReminder1"), form =>
+            {
+                allRecipients = Find<CheckBox>(form, "chkRemindAllRecipent").Checked;
+                form.Close();
+            });
+            Assert.False(allRecipients);
         }
 
         private Outlook.MailItem RemindNewMessage(bool me, bool allRecipients)

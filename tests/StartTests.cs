@@ -44,14 +44,14 @@ namespace OutLookNewAddins.Tests
         }
 
         [Fact]
-        public void StartMakesTheCategoriesAfresh_FreeingTheirColours()
+        public void StartMakesTheCategoriesAfresh_KeepingTheUsersOwn()
         {
             Host host = new Host();
             Outlook.Categories categories = host.Application.GetNamespace("MAPI").Categories;
             categories.Add("Team", Outlook.OlCategoryColor.olCategoryColorDarkBlue, null);
             categories.Add("Follow Up", Outlook.OlCategoryColor.olCategoryColorGreen, null);
             Start(host);
-            Assert.Null(categories["Team"]);
+            Assert.Equal(Outlook.OlCategoryColor.olCategoryColorDarkBlue, categories["Team"].Color);
             Assert.Equal(Outlook.OlCategoryColor.olCategoryColorDarkRed,
                 categories.Cast<Outlook.Category>().Single(c => c.Name == "Follow Up").Color);
         }

@@ -549,7 +549,7 @@ namespace Microsoft.Office.Interop.Outlook
             UserProperty property = Find(Name, null);
             if (property == null)
             {
-                property = new UserProperty(Name, Type == OlUserPropertyType.olDateTime ? (object)MailItem.None : null);
+                property = new UserProperty(properties, Name, Type == OlUserPropertyType.olDateTime ? (object)MailItem.None : null);
                 properties.Add(property);
             }
             return property;
@@ -560,11 +560,6 @@ namespace Microsoft.Office.Interop.Outlook
             return properties.Find(p => p.Name == Name);
         }
 
-        public void Remove(int Index)
-        {
-            properties.RemoveAt(Index - 1);
-        }
-
         public IEnumerator GetEnumerator()
         {
             return properties.GetEnumerator();
@@ -573,8 +568,11 @@ namespace Microsoft.Office.Interop.Outlook
 
     public class UserProperty
     {
-        internal UserProperty(string name, object value)
+        private readonly List<UserProperty> properties;
+
+        internal UserProperty(List<UserProperty> properties, string name, object value)
         {
+            this.properties = properties;
             Name = name;
             Value = value;
         }
@@ -582,6 +580,12 @@ namespace Microsoft.Office.Interop.Outlook
         public string Name { get; private set; }
 
         public object Value { get; set; }
+
+        /// <summary>Takes the property off its item.</summary>
+        public void Delete()
+        {
+            properties.Remove(this);
+        }
     }
 
     /// <summary>Only named by the reminder dialog, which never uses it.</summary>

@@ -54,7 +54,7 @@ namespace OutLookNewAddins
         public static string reminderDate;
         public static string reminderTime;
         public static bool myReminderMe = false;
-        public OutlokkAddinXMlCS ribbon;
+        public OutlookAddinRibbon ribbon;
         private CommandBar _menuBar;
         private object _helpMenuIndex;
         private CommandBarPopup _topMenu;
@@ -78,12 +78,12 @@ namespace OutLookNewAddins
         protected override object RequestService(Guid serviceGuid)
         {
             // The Office host asks for the ribbon through this service GUID. A single
-            // OutlokkAddinXMlCS is created lazily and then reused, so every later request gets the
-            // same instance that RefershRibbonControls refreshes through Globals.
+            // OutlookAddinRibbon is created lazily and then reused, so every later request gets the
+            // same instance that RefreshRibbonControls refreshes through Globals.
             if (serviceGuid == typeof(Microsoft.Office.Core.IRibbonExtensibility).GUID)
             {
                 if (ribbon == null)
-                    ribbon = new OutlokkAddinXMlCS(Application);
+                    ribbon = new OutlookAddinRibbon(Application);
                 return ribbon;
             }
             // Any other service falls through to the base add-in, which supplies the remaining
@@ -1102,10 +1102,10 @@ ref bool CancelDefault)
         myReminder = true;
 
     }
-    RefershRibbonControls();
+    RefreshRibbonControls();
 }
 
-private void RefershRibbonControls()
+private void RefreshRibbonControls()
 {
     // Compose windows use control IDs ending in "1". All other cases refresh the read or explorer
     // controls.

@@ -600,7 +600,7 @@ namespace OutLookNewAddins
                         }
                     }
 
-                    RefershRibbonControls();
+                    RefreshRibbonControls();
                     this.Close();
                     return;
                 }
@@ -705,7 +705,7 @@ namespace OutLookNewAddins
         /// <summary>
         /// Compose-window control ids carry a "1" suffix, while the reading-window ids have none.
         /// </summary>
-        private void RefershRibbonControls()
+        private void RefreshRibbonControls()
         {
             if (ThisAddIn.oMailType == "Compose")
             {
@@ -754,7 +754,7 @@ namespace OutLookNewAddins
         {
             // Close raises FormClosed, which refreshes the ribbon as well.
             Close();
-            RefershRibbonControls();
+            RefreshRibbonControls();
         }
 
         private void btnClearReminder_Click(object sender, EventArgs e)
@@ -787,7 +787,7 @@ namespace OutLookNewAddins
                 }
                 mailItem.Save();
             }
-            RefershRibbonControls();
+            RefreshRibbonControls();
             Close();
 
         }
@@ -807,7 +807,7 @@ namespace OutLookNewAddins
 
         private void frmReminder_FormClosed(object sender, FormClosedEventArgs e)
         {
-            RefershRibbonControls();
+            RefreshRibbonControls();
         }
     }
 }

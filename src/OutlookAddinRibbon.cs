@@ -10,12 +10,12 @@ using stdole;
 namespace OutLookNewAddins
 {
     [ComVisible(true)]
-    public class OutlokkAddinXMlCS : IRibbonExtensibility
+    public class OutlookAddinRibbon : IRibbonExtensibility
     {
         private Microsoft.Office.Interop.Outlook.Application Application;
         private IRibbonUI ribbon;
 
-        public OutlokkAddinXMlCS(Microsoft.Office.Interop.Outlook.Application outlookApplication)
+        public OutlookAddinRibbon(Microsoft.Office.Interop.Outlook.Application outlookApplication)
         {
             Application = outlookApplication;
         }
@@ -84,10 +84,10 @@ namespace OutLookNewAddins
             try
             {
 
-                OutlookInspectorNew outlookInspecter = ThisAddIn.FindOutlookInspector(control.Context);
-                if (outlookInspecter != null)
+                OutlookInspectorNew outlookInspector = ThisAddIn.FindOutlookInspector(control.Context);
+                if (outlookInspector != null)
                 {
-                    MailItem mailItem = outlookInspecter.CurrentItem;
+                    MailItem mailItem = outlookInspector.CurrentItem;
                     if (mailItem != null)
                     {
 
@@ -108,7 +108,7 @@ namespace OutLookNewAddins
                             mailItem.Categories = null;
                             mailItem.Categories = "Delegate";
                         }
-                        RefershRibbonControls(mailItem);
+                        RefreshRibbonControls(mailItem);
 
                     }
                 }
@@ -116,7 +116,7 @@ namespace OutLookNewAddins
             catch (System.Exception)
             { }
         }
-        private void RefershRibbonControls(MailItem mailItem)
+        private void RefreshRibbonControls(MailItem mailItem)
         {
             // Compose and read ribbons use different control ids (with and without the "1"
             // suffix), so only the set that belongs to the item's window is invalidated: a message
@@ -150,17 +150,17 @@ namespace OutLookNewAddins
             try
             {
 
-                OutlookInspectorNew outlookInspecter = ThisAddIn.FindOutlookInspector(control.Context);
-                if (outlookInspecter != null)
+                OutlookInspectorNew outlookInspector = ThisAddIn.FindOutlookInspector(control.Context);
+                if (outlookInspector != null)
                 {
                     try
                     {
 
-                        MailItem mailItem = outlookInspecter.CurrentItem;
+                        MailItem mailItem = outlookInspector.CurrentItem;
                         if (mailItem != null)
                         {
                             // The dialog is modal. BringToFront runs only after it has closed.
-                            frmReminder frm = new frmReminder(outlookInspecter.CurrentItem, false);
+                            frmReminder frm = new frmReminder(outlookInspector.CurrentItem, false);
                             frm.ShowDialog();
                             frm.BringToFront();
                         }
@@ -189,10 +189,10 @@ namespace OutLookNewAddins
             try
             {
 
-                OutlookInspectorNew outlookInspecter = ThisAddIn.FindOutlookInspector(control.Context);
-                if (outlookInspecter != null)
+                OutlookInspectorNew outlookInspector = ThisAddIn.FindOutlookInspector(control.Context);
+                if (outlookInspector != null)
                 {
-                    MailItem mailItem = outlookInspecter.CurrentItem;
+                    MailItem mailItem = outlookInspector.CurrentItem;
                     if (mailItem != null)
                     {
 
@@ -207,7 +207,7 @@ namespace OutLookNewAddins
                             mailItem.Categories = null;
                             mailItem.Categories = "Follow Up";
                         }
-                        RefershRibbonControls(mailItem);
+                        RefreshRibbonControls(mailItem);
 
                     }
                 }
@@ -270,45 +270,45 @@ namespace OutLookNewAddins
         public bool GetPressed(IRibbonControl control)
         {
 
-            OutlookInspectorNew outlookInspecter = ThisAddIn.FindOutlookInspector(control.Context);
-            bool isPresed = false;
-            if (outlookInspecter != null)
+            OutlookInspectorNew outlookInspector = ThisAddIn.FindOutlookInspector(control.Context);
+            bool isPressed = false;
+            if (outlookInspector != null)
             {
-                MailItem Currentitem = outlookInspecter.CurrentItem;
+                MailItem currentItem = outlookInspector.CurrentItem;
 
-                switch (control.Id.ToString())
+                switch (control.Id)
                 {
                     case "Delegate":
                     case "Delegate1":
                         // Comparison is against the whole category string, so a button shows
                         // pressed only when that tag is the item's sole category.
-                        if (Currentitem.Categories == "Delegate")
-                            isPresed = true;
+                        if (currentItem.Categories == "Delegate")
+                            isPressed = true;
                         break;
                     case "FollowUp1":
                     case "FollowUp":
-                        if (Currentitem.Categories == "Follow Up")
-                            isPresed = true;
+                        if (currentItem.Categories == "Follow Up")
+                            isPressed = true;
                         break;
 
 
                     default:
-                        isPresed = false;
+                        isPressed = false;
                         break;
                 }
             }
-            return isPresed;
+            return isPressed;
         }
         public bool GetPressedReminder(IRibbonControl control)
         {
 
-            OutlookInspectorNew outlookInspecter = ThisAddIn.FindOutlookInspector(control.Context);
-            bool isPresed = false;
-            if (outlookInspecter != null)
+            OutlookInspectorNew outlookInspector = ThisAddIn.FindOutlookInspector(control.Context);
+            bool isPressed = false;
+            if (outlookInspector != null)
             {
-                MailItem Currentitem = outlookInspecter.CurrentItem;
+                MailItem currentItem = outlookInspector.CurrentItem;
 
-                switch (control.Id.ToString())
+                switch (control.Id)
                 {
                     case "SetReminder1":
                     case "SetReminder":
@@ -316,28 +316,28 @@ namespace OutLookNewAddins
                         // A compose item (one not yet sent) also counts as reminded when a flag
                         // request exists or the shared oMailRemindMe flag is set. This flag is
                         // static and is not tied to this particular item.
-                        if (!Currentitem.Sent)
+                        if (!currentItem.Sent)
                         {
-                            isPresed = false;
-                            if (Currentitem.ReminderSet || !string.IsNullOrEmpty(Currentitem.FlagRequest) || ThisAddIn.oMailRemindMe)
-                                isPresed = true;
+                            isPressed = false;
+                            if (currentItem.ReminderSet || !string.IsNullOrEmpty(currentItem.FlagRequest) || ThisAddIn.oMailRemindMe)
+                                isPressed = true;
                         }
                         else
                         {
                             // A read item shows pressed only when Outlook itself has a reminder
                             // set on it.
-                            if (Currentitem.ReminderSet)
-                                isPresed = true;
+                            if (currentItem.ReminderSet)
+                                isPressed = true;
                         }
                         break;
 
 
                     default:
-                        isPresed = false;
+                        isPressed = false;
                         break;
                 }
             }
-            return isPresed;
+            return isPressed;
         }
 
     }

@@ -84,15 +84,15 @@ namespace OutLookNewAddins {
             if (ThisAddIn.oMailType == "Compose") {
                 // The static flag records a follow-up chosen on a draft so the second click clears
                 // it even before the item reports IsMarkedAsTask.
-                if ((mail != null && mail.IsMarkedAsTask == true) || ThisAddIn.oSelectFolloup == true) {
+                if ((mail != null && mail.IsMarkedAsTask == true) || ThisAddIn.oSelectFollowUp == true) {
                     mail.FlagRequest = null;
-                    ThisAddIn.oSelectFolloup = false;
+                    ThisAddIn.oSelectFollowUp = false;
                     mail.ClearTaskFlag();
                     mail.Save();
                     return;
                 }
                 else {
-                    ThisAddIn.oSelectFolloup = true;
+                    ThisAddIn.oSelectFollowUp = true;
                 }
                 try{
                     foreach (Office.CommandBar cbarBase in m_Mail.GetInspector.CommandBars) {

@@ -39,10 +39,10 @@ namespace OutLookNewAddins
         internal static List<OutlookInspectorNew> m_WindowsNew = new List<OutlookInspectorNew>();
         public static string oMailType;
         public static bool oMailRemindMe = false;
-        public static bool oSelectFolloup = false;
+        public static bool oSelectFollowUp = false;
         public static int oNewMailTasktype;
-        private string strv;
-        private Outlook.View strView;
+        private string viewXml;
+        private Outlook.View folderView;
         private Outlook.NameSpace oMyNamespace;
         private Outlook.Categories oCategories;
         private bool ContextClicked = false;
@@ -70,10 +70,9 @@ namespace OutLookNewAddins
         private Folder oSent;
         private Outlook.Explorer explr;
         private CommandBar cBar;
-        private CommandBarButton btn1;
-        private CommandBarButton btn2;
-        private CommandBarButton btn3;
-        private CommandBarButton btn4;
+        private CommandBarButton followUpToolbarButton;
+        private CommandBarButton delegateToolbarButton;
+        private CommandBarButton reminderToolbarButton;
 
         protected override object RequestService(Guid serviceGuid)
         {
@@ -358,14 +357,14 @@ private void InitializeApp()
     Application.ItemContextMenuDisplay += new ApplicationEvents_11_ItemContextMenuDisplayEventHandler(Application_ItemContextMenuDisplay);
     explr = Application.ActiveExplorer();
     explr.FolderSwitch += new ExplorerEvents_10_FolderSwitchEventHandler(ThisAddIn_FolderSwitch);
-    GetcategoriesList();
+    CreateCategories();
 
     // Outlook's built-in control 7578 goes on the toolbar too: the context menu's Set Reminder
     // finds it there.
     cBar = explr.CommandBars.Add(OutLookNewAddins.Properties.Resources.CommandBarName, MsoBarPosition.msoBarTop, false, true);
-    btn1 = AddButton(cBar.Controls, "Follow Up", "btnFollowUp", btn1_Click);
-    btn2 = AddButton(cBar.Controls, "Delegate", "btnDelegate", btn2_Click);
-    btn3 = AddButton(cBar.Controls, "Reminder", "btnReminder", btn3_Click);
+    followUpToolbarButton = AddButton(cBar.Controls, "Follow Up", "btnFollowUp", followUpToolbarButton_Click);
+    delegateToolbarButton = AddButton(cBar.Controls, "Delegate", "btnDelegate", delegateToolbarButton_Click);
+    reminderToolbarButton = AddButton(cBar.Controls, "Reminder", "btnReminder", reminderToolbarButton_Click);
     cBar.Controls.Add(MsoControlType.msoControlButton, 7578, missing, missing, true);
     cBar.Visible = true;
 
@@ -460,9 +459,9 @@ private void Application_NewMailEx(string EntryIDCollection)
 private void SetCurrentView()
 {
     try{        
-        strView = (Outlook.View)explr.CurrentView;
-        strView.XML = strv;
-        strView.Apply();
+        folderView = (Outlook.View)explr.CurrentView;
+        folderView.XML = viewXml;
+        folderView.Apply();
     }
     catch{}
 }
@@ -492,13 +491,13 @@ private static string GetResourceText(string resourceName)
 
 private void Application_ItemContextMenuDisplay(CommandBar CommandBar, Selection Selection)
 {
-    AddButton(CommandBar.Controls, "Follow Up", null, setFolloupButton_Click);
+    AddButton(CommandBar.Controls, "Follow Up", null, setFollowUpButton_Click);
     AddButton(CommandBar.Controls, "Set Reminder", null, setReminderButton_Click);
     AddButton(CommandBar.Controls, "Delegate", null, delegateButton_Click);
     ContextClicked = true;
 }
 
-private void setFolloupButton_Click(CommandBarButton Ctrl,
+private void setFollowUpButton_Click(CommandBarButton Ctrl,
 ref bool CancelDefault)
 {
     // Without registration or a running trial, the registration form is shown. The action
@@ -526,29 +525,29 @@ ref bool CancelDefault)
                 foreach (var selectedItem
                     in Application.ActiveExplorer().Selection)
                 {
-                    var myFolloupItem
+                    var mailItem
                         = selectedItem as Outlook.MailItem;
-                    if (myFolloupItem != null)
+                    if (mailItem != null)
                     {
                         // This works as a toggle between the two categories. Null becomes "Follow
                         // Up", "Follow Up" becomes null, and "Delegate" is replaced by "Follow
                         // Up". Any other category string is saved unchanged.
-                        if (myFolloupItem.Categories == null)
+                        if (mailItem.Categories == null)
                         {
-                            myFolloupItem.Categories = "Follow Up";
+                            mailItem.Categories = "Follow Up";
                         }
                         else if
-                            (myFolloupItem.Categories.ToString().Equals("Follow Up"))
+                            (mailItem.Categories.ToString().Equals("Follow Up"))
                         {
-                            myFolloupItem.Categories = null;
+                            mailItem.Categories = null;
                         }
                         else if
-                           (myFolloupItem.Categories.ToString().Equals("Delegate"))
+                           (mailItem.Categories.ToString().Equals("Delegate"))
                         {
-                            myFolloupItem.Categories = null;
-                            myFolloupItem.Categories = "Follow Up";
+                            mailItem.Categories = null;
+                            mailItem.Categories = "Follow Up";
                         }
-                        myFolloupItem.Save();
+                        mailItem.Save();
                         break;
 
                     }
@@ -649,29 +648,29 @@ ref bool CancelDefault)
                 foreach (var selectedItem
                     in Application.ActiveExplorer().Selection)
                 {
-                    var myFolloupItem
+                    var mailItem
                         = selectedItem as Outlook.MailItem;
-                    if (myFolloupItem != null)
+                    if (mailItem != null)
                     {
                         // This mirrors the follow-up toggle with the roles swapped. Null becomes
                         // "Delegate", "Delegate" becomes null, and "Follow Up" is replaced by
                         // "Delegate". Only the first MailItem in the selection is changed.
-                        if (myFolloupItem.Categories == null)
+                        if (mailItem.Categories == null)
                         {
-                            myFolloupItem.Categories = "Delegate";
+                            mailItem.Categories = "Delegate";
                         }
                         else if
-                            (myFolloupItem.Categories.ToString().Equals("Delegate"))
+                            (mailItem.Categories.ToString().Equals("Delegate"))
                         {
-                            myFolloupItem.Categories = null;
+                            mailItem.Categories = null;
                         }
                         else if
-                           (myFolloupItem.Categories.ToString().Equals("Follow Up"))
+                           (mailItem.Categories.ToString().Equals("Follow Up"))
                         {
-                            myFolloupItem.Categories = null;
-                            myFolloupItem.Categories = "Delegate";
+                            mailItem.Categories = null;
+                            mailItem.Categories = "Delegate";
                         }
-                        myFolloupItem.Save();
+                        mailItem.Save();
                         break;
                     }
                 }
@@ -685,7 +684,7 @@ ref bool CancelDefault)
 
 #region categories
 
-private void GetcategoriesList()
+private void CreateCategories()
 {
     try
     {
@@ -813,7 +812,7 @@ private void SortFolderBeforeSentItems
 private void CreateSearchFolders()
 {
     // The navigation group is resolved outside the try block, so an exception from the explorer or
-    // navigation pane escapes to the caller. That caller is GetcategoriesList, whose catch
+    // navigation pane escapes to the caller. That caller is CreateCategories, whose catch
     // swallows it.
     Microsoft.Office.Interop.Outlook.NavigationPane navPane
         = Application.ActiveExplorer().NavigationPane;
@@ -851,16 +850,16 @@ private void CreateSearchFolders()
 
         // Save creates a search folder with this display name, and ThisAddIn_FolderSwitch checks
         // for this same name.
-        Outlook.MAPIFolder webFolder = searchRead.Save("Follow Up");
+        Outlook.MAPIFolder searchFolder = searchRead.Save("Follow Up");
 
         // The resource name must match a manifest resource, though the case may differ.
         // GetResourceText returns null when nothing matches.
-        strv = GetResourceText("OutLookNewAddins.DefaultView.xml.xml");
+        viewXml = GetResourceText("OutLookNewAddins.DefaultView.xml.xml");
 
-        webFolder.CurrentView.XML = strv;
-        webFolder.CurrentView.Apply();
-        webFolder.CurrentView.Save();
-        NavigationFolder outlookFolder = foldersGroup.NavigationFolders.Add(webFolder);
+        searchFolder.CurrentView.XML = viewXml;
+        searchFolder.CurrentView.Apply();
+        searchFolder.CurrentView.Save();
+        NavigationFolder outlookFolder = foldersGroup.NavigationFolders.Add(searchFolder);
 
         
         SortFolderBeforeSentItems(outlookFolder, foldersGroup.NavigationFolders);
@@ -868,7 +867,7 @@ private void CreateSearchFolders()
 
         // ShowItemCount is set here after the folder has been added and sorted. For the Delegate
         // folder below, it is set before the Add.
-        webFolder.ShowItemCount = Microsoft.Office.Interop.Outlook.OlShowItemCount.olShowTotalItemCount;
+        searchFolder.ShowItemCount = Microsoft.Office.Interop.Outlook.OlShowItemCount.olShowTotalItemCount;
 
         string strSearch1 = BuildFromString("Delegate");
 
@@ -882,17 +881,17 @@ private void CreateSearchFolders()
             searchRead = null;
         }
 
-        webFolder = searchRead.Save("Delegate");
+        searchFolder = searchRead.Save("Delegate");
 
-        strv = GetResourceText("OutLookNewAddins.DefaultView.xml.xml");
+        viewXml = GetResourceText("OutLookNewAddins.DefaultView.xml.xml");
 
-        webFolder.CurrentView.XML = strv;
-        webFolder.CurrentView.Apply();
-        webFolder.CurrentView.Save();
+        searchFolder.CurrentView.XML = viewXml;
+        searchFolder.CurrentView.Apply();
+        searchFolder.CurrentView.Save();
 
-        webFolder.ShowItemCount 
+        searchFolder.ShowItemCount 
             = Microsoft.Office.Interop.Outlook.OlShowItemCount.olShowTotalItemCount;
-        outlookFolder = foldersGroup.NavigationFolders.Add(webFolder);
+        outlookFolder = foldersGroup.NavigationFolders.Add(searchFolder);
 
         SortFolderBeforeSentItems(outlookFolder, foldersGroup.NavigationFolders);
 
@@ -1044,7 +1043,7 @@ void windownew_Close(object sender, EventArgs e)
     catch { }
 }
 
-void btn3_Click(Microsoft.Office.Core.CommandBarButton Ctrl,
+void reminderToolbarButton_Click(Microsoft.Office.Core.CommandBarButton Ctrl,
 ref bool CancelDefault)
 {
     Registration reg = new Registration();
@@ -1124,7 +1123,7 @@ private void RefreshRibbonControls()
 }
 
 
-void btn2_Click(Microsoft.Office.Core.CommandBarButton Ctrl,
+void delegateToolbarButton_Click(Microsoft.Office.Core.CommandBarButton Ctrl,
 ref bool CancelDefault)
 {
     Registration reg = new Registration();
@@ -1145,32 +1144,32 @@ ref bool CancelDefault)
         foreach (var selectedItem
             in Application.ActiveExplorer().Selection)
         {
-            var myFolloupItem = selectedItem
+            var mailItem = selectedItem
                 as Microsoft.Office.Interop.Outlook.MailItem;
 
-            if (myFolloupItem != null)
+            if (mailItem != null)
             {
-                if (myFolloupItem.Categories == null)
+                if (mailItem.Categories == null)
                 {
-                    myFolloupItem.Categories = "Delegate";
+                    mailItem.Categories = "Delegate";
                 }
                 else if
-                    (myFolloupItem.Categories.ToString().Equals("Delegate"))
+                    (mailItem.Categories.ToString().Equals("Delegate"))
                 {
-                    myFolloupItem.Categories = null;
+                    mailItem.Categories = null;
                 }
                 else if
-                   (myFolloupItem.Categories.ToString().Equals("Follow Up"))
+                   (mailItem.Categories.ToString().Equals("Follow Up"))
                 {
-                    myFolloupItem.Categories = null;
-                    myFolloupItem.Categories = "Delegate";
+                    mailItem.Categories = null;
+                    mailItem.Categories = "Delegate";
                 }
-                myFolloupItem.Save();
+                mailItem.Save();
             }
         }
     }
 }
-void btn1_Click(Microsoft.Office.Core.CommandBarButton Ctrl,
+void followUpToolbarButton_Click(Microsoft.Office.Core.CommandBarButton Ctrl,
 ref bool CancelDefault)
 {
     Registration reg = new Registration();
@@ -1187,31 +1186,31 @@ ref bool CancelDefault)
     if (((Microsoft.Office.Core._CommandBarButton)(Ctrl)).Tag == "btnFollowUp")
     {
         // This also toggles every selected MailItem, using the same rules as
-        // setFolloupButton_Click.
+        // setFollowUpButton_Click.
         foreach (var selectedItem
             in Application.ActiveExplorer().Selection)
         {
-            var myFolloupItem = selectedItem
+            var mailItem = selectedItem
                 as Microsoft.Office.Interop.Outlook.MailItem;
 
-            if (myFolloupItem != null)
+            if (mailItem != null)
             {
-                if (myFolloupItem.Categories == null)
+                if (mailItem.Categories == null)
                 {
-                    myFolloupItem.Categories = "Follow Up";
+                    mailItem.Categories = "Follow Up";
                 }
                 else if
-                    (myFolloupItem.Categories.ToString().Equals("Follow Up"))
+                    (mailItem.Categories.ToString().Equals("Follow Up"))
                 {
-                    myFolloupItem.Categories = null;
+                    mailItem.Categories = null;
                 }
                 else if
-                   (myFolloupItem.Categories.ToString().Equals("Delegate"))
+                   (mailItem.Categories.ToString().Equals("Delegate"))
                 {
-                    myFolloupItem.Categories = null;
-                    myFolloupItem.Categories = "Follow Up";
+                    mailItem.Categories = null;
+                    mailItem.Categories = "Follow Up";
                 }
-                myFolloupItem.Save();
+                mailItem.Save();
             }
         }
     }

@@ -73,12 +73,12 @@ namespace OutLookNewAddins.Tests
             Outlook.MailItem draft = NewMessage();
             DateTime clicked = DateTime.Now;
             Host.ClickWindow("Follow Up");
-            Assert.True(ThisAddIn.oSelectFolloup);
+            Assert.True(ThisAddIn.oSelectFollowUp);
             Assert.True(draft.ReminderSet);
             Assert.InRange(draft.ReminderTime, clicked.AddDays(2), DateTime.Now.AddDays(2));
             draft.FlagRequest = "Follow up";
             Host.ClickWindow("Follow Up");
-            Assert.False(ThisAddIn.oSelectFolloup);
+            Assert.False(ThisAddIn.oSelectFollowUp);
             Assert.False(draft.ReminderSet);
             Assert.Null(draft.FlagRequest);
         }

@@ -97,9 +97,9 @@ namespace OutLookNewAddins
                         // changed.
                         if (mailItem.Categories == null)
                             mailItem.Categories = "Delegate";
-                        else if (mailItem.Categories.ToString().Equals("Delegate"))
+                        else if (mailItem.Categories.Equals("Delegate"))
                             mailItem.Categories = null;
-                        else if (mailItem.Categories.ToString().Equals("Follow Up"))
+                        else if (mailItem.Categories.Equals("Follow Up"))
                         {
                             // Clearing first and then assigning replaces the other tag rather than
                             // appending, so the item never carries both tags at once. Any other
@@ -198,9 +198,9 @@ namespace OutLookNewAddins
 
                         if (mailItem.Categories == null)
                             mailItem.Categories = "Follow Up";
-                        else if (mailItem.Categories.ToString().Equals("Follow Up"))
+                        else if (mailItem.Categories.Equals("Follow Up"))
                             mailItem.Categories = null;
-                        else if (mailItem.Categories.ToString().Equals("Delegate"))
+                        else if (mailItem.Categories.Equals("Delegate"))
                         {
                             // Same swap as the delegate action: the existing tag is dropped so
                             // only this tag remains.

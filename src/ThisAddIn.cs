@@ -448,10 +448,8 @@ void _aboutMenu_Click(CommandBarButton Ctrl,
 }
 private void Application_NewMailEx(string EntryIDCollection)
 {
-    string[] Ids;
-    string vsIds = EntryIDCollection;
     // Outlook passes the new items' entry IDs as one comma-separated string.
-    Ids = vsIds.Split(','                      );
+    string[] Ids = EntryIDCollection.Split(',');
     foreach (string Id in Ids)
     {
     };
@@ -537,12 +535,12 @@ ref bool CancelDefault)
                             mailItem.Categories = "Follow Up";
                         }
                         else if
-                            (mailItem.Categories.ToString().Equals("Follow Up"))
+                            (mailItem.Categories.Equals("Follow Up"))
                         {
                             mailItem.Categories = null;
                         }
                         else if
-                           (mailItem.Categories.ToString().Equals("Delegate"))
+                           (mailItem.Categories.Equals("Delegate"))
                         {
                             mailItem.Categories = null;
                             mailItem.Categories = "Follow Up";
@@ -585,7 +583,6 @@ ref bool CancelDefault)
             if (!newMail)
             {
                 object selectedItem = Application.ActiveExplorer().Selection;
-                Outlook.Application app = new Outlook.Application();
                 // After this loop, selectedItem holds the last non-null item in the selection.
                 // With an empty selection it stays as the Selection object itself.
                 foreach (var item
@@ -660,12 +657,12 @@ ref bool CancelDefault)
                             mailItem.Categories = "Delegate";
                         }
                         else if
-                            (mailItem.Categories.ToString().Equals("Delegate"))
+                            (mailItem.Categories.Equals("Delegate"))
                         {
                             mailItem.Categories = null;
                         }
                         else if
-                           (mailItem.Categories.ToString().Equals("Follow Up"))
+                           (mailItem.Categories.Equals("Follow Up"))
                         {
                             mailItem.Categories = null;
                             mailItem.Categories = "Delegate";
@@ -693,7 +690,6 @@ private void CreateCategories()
             = Application.GetNamespace("MAPI");
         oCategories
             = oMyNamespace.Categories;
-        int counter = oCategories.Count;
         try
         {
             // Category collections are 1-based. Each loop removes at most one match and then
@@ -830,8 +826,6 @@ private void CreateSearchFolders()
 
     try
     {
-        StringBuilder strBuilder = new StringBuilder();
-
         String scopeString = BuildScopeString();
         String strSearch = BuildFromString("Follow Up");
         Outlook.Search searchRead;
@@ -948,9 +942,6 @@ private string BuildScopeString()
 
 private string Quote(string Data)
 {
-    // The quote array is never used. The double quotes come from the Append calls below.
-    char[] quote = Encoding.ASCII.GetChars(new byte[] { 34 });
-
     StringBuilder sb = new StringBuilder();
 
     sb.Append('"');
@@ -974,8 +965,7 @@ private string SQLQuote(string Data)
 private void ThisAddIn_FolderSwitch()
 {
     Outlook.MAPIFolder oFolderIn
-        = Application.ActiveExplorer().CurrentFolder
-        as Outlook.MAPIFolder;
+        = Application.ActiveExplorer().CurrentFolder;
 
     // This is a name match only, so any folder called "Delegate" or "Follow Up" qualifies, not
     // just the search folders.
@@ -996,8 +986,7 @@ private void m_Inspectors_NewInspector
     if (outlookItem.Class
         == Microsoft.Office.Interop.Outlook.OlObjectClass.olMail)
     {
-        OutlookInspectorNew oi = null;
-        oi = FindOutlookInspector(Inspector);
+        OutlookInspectorNew oi = FindOutlookInspector(Inspector);
 
         if (oi == null)
         {
@@ -1058,20 +1047,13 @@ ref bool CancelDefault)
         }
     }
 
-    Outlook.Explorer objExplorer
-        = Application.ActiveExplorer();
-    MAPIFolder currentFolder
-      = objExplorer.CurrentFolder;
-    Outlook.View currentView = currentFolder.CurrentView;
-    
     // The shared handler acts on its button Tag. Only "btnReminder" opens the reminder form, but
     // every click refreshes the ribbon controls.
-    if (((Microsoft.Office.Core._CommandBarButton)(Ctrl)).Tag == "btnReminder")
+    if (Ctrl.Tag == "btnReminder")
     {
         if (!newMail)
         {
             object selectedItem = null;
-            Outlook.Application app = new Outlook.Application();
             foreach (var item
                 in Application.ActiveExplorer().Selection)
             {
@@ -1137,7 +1119,7 @@ ref bool CancelDefault)
             return;
         }
     }
-    if (((Microsoft.Office.Core._CommandBarButton)(Ctrl)).Tag == "btnDelegate")
+    if (Ctrl.Tag == "btnDelegate")
     {
         // Unlike the context-menu handlers, this version toggles every selected MailItem, not only
         // the first.
@@ -1154,12 +1136,12 @@ ref bool CancelDefault)
                     mailItem.Categories = "Delegate";
                 }
                 else if
-                    (mailItem.Categories.ToString().Equals("Delegate"))
+                    (mailItem.Categories.Equals("Delegate"))
                 {
                     mailItem.Categories = null;
                 }
                 else if
-                   (mailItem.Categories.ToString().Equals("Follow Up"))
+                   (mailItem.Categories.Equals("Follow Up"))
                 {
                     mailItem.Categories = null;
                     mailItem.Categories = "Delegate";
@@ -1183,7 +1165,7 @@ ref bool CancelDefault)
             return;
         }
     }
-    if (((Microsoft.Office.Core._CommandBarButton)(Ctrl)).Tag == "btnFollowUp")
+    if (Ctrl.Tag == "btnFollowUp")
     {
         // This also toggles every selected MailItem, using the same rules as
         // setFollowUpButton_Click.
@@ -1200,12 +1182,12 @@ ref bool CancelDefault)
                     mailItem.Categories = "Follow Up";
                 }
                 else if
-                    (mailItem.Categories.ToString().Equals("Follow Up"))
+                    (mailItem.Categories.Equals("Follow Up"))
                 {
                     mailItem.Categories = null;
                 }
                 else if
-                   (mailItem.Categories.ToString().Equals("Delegate"))
+                   (mailItem.Categories.Equals("Delegate"))
                 {
                     mailItem.Categories = null;
                     mailItem.Categories = "Follow Up";

@@ -30,11 +30,6 @@ namespace Microsoft.Office.Core
         object Context { get; }
     }
 
-    public interface _CommandBarButton
-    {
-        string Tag { get; set; }
-    }
-
     public class CommandBars : IEnumerable
     {
         private readonly List<CommandBar> bars = new List<CommandBar>();
@@ -189,7 +184,7 @@ namespace Microsoft.Office.Core
         }
     }
 
-    public class CommandBarButton : CommandBarControl, _CommandBarButton
+    public class CommandBarButton : CommandBarControl
     {
         public event _CommandBarButtonEvents_ClickEventHandler Click;
 

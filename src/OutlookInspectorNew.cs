@@ -4,14 +4,14 @@ namespace OutLookNewAddins {
     using Outlook = Microsoft.Office.Interop.Outlook;
     using Microsoft.Win32;
     public class OutlookInspectorNew {
-        private Outlook.Inspector m_WindowsNew;
-        private Office.CommandBar cbWidget;
+        private Outlook.Inspector m_Window;
+        private Office.CommandBar cbToolbar;
         private string m_RibbonColor;
         private string m_CommandBarColor;
         private Outlook.MailItem m_Mail;
         private Office.CommandBarButton delegateButton;
-        private Office.CommandBarButton setreminderButton;
-        private Office.CommandBarButton folloupButton;
+        private Office.CommandBarButton setReminderButton;
+        private Office.CommandBarButton followUpButton;
         public event System.EventHandler Close;
         public event System.EventHandler<InvalidateEventArgs> InvalidateControl;
         public event System.EventHandler MailitemCatchanged;
@@ -20,15 +20,15 @@ namespace OutLookNewAddins {
         /// Joins the mail window: its mail's Open and Close, and the add-in's toolbar on it.
         /// </summary>
         public OutlookInspectorNew(Outlook.Inspector inspector) {
-            m_WindowsNew = inspector;
+            m_Window = inspector;
             m_Mail = (Outlook.MailItem)inspector.CurrentItem;
             ((Outlook.ItemEvents_10_Event)m_Mail).Open += new Outlook.ItemEvents_10_OpenEventHandler(m_Mail_Open);
             ((Outlook.ItemEvents_10_Event)m_Mail).Close += new Outlook.ItemEvents_10_CloseEventHandler(m_Mail_Close);
-            cbWidget = inspector.CommandBars.Add(OutLookNewAddins.Properties.Resources.CommandBarName, Office.MsoBarPosition.msoBarTop, false, true);
-            delegateButton = ThisAddIn.AddButton(cbWidget.Controls, "Delegate", null, delegateButton_Click);
-            setreminderButton = ThisAddIn.AddButton(cbWidget.Controls, "Set Reminder", null, setreminderButton_Click);
-            folloupButton = ThisAddIn.AddButton(cbWidget.Controls, "Follow Up", null, folloupButton_Click);
-            cbWidget.Visible = true;
+            cbToolbar = inspector.CommandBars.Add(OutLookNewAddins.Properties.Resources.CommandBarName, Office.MsoBarPosition.msoBarTop, false, true);
+            delegateButton = ThisAddIn.AddButton(cbToolbar.Controls, "Delegate", null, delegateButton_Click);
+            setReminderButton = ThisAddIn.AddButton(cbToolbar.Controls, "Set Reminder", null, setReminderButton_Click);
+            followUpButton = ThisAddIn.AddButton(cbToolbar.Controls, "Follow Up", null, followUpButton_Click);
+            cbToolbar.Visible = true;
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace OutLookNewAddins {
         /// a later window does not inherit "Compose"; Close lets ThisAddIn drop the window.
         /// </summary>
         private void m_Mail_Close(ref bool Cancel) {
-            RemoveColorWidgets();
+            RemoveToolbar();
             ThisAddIn.oMailType = "";
             if (Close != null) {
                 Close(this, EventArgs.Empty);
@@ -51,36 +51,36 @@ namespace OutLookNewAddins {
         private bool CommandBarExists(string CommandBarName) {
             try {
                 // The indexer throws when no bar has this name, which is what signals absence.
-                Office.CommandBar commandBar = (Office.CommandBar)m_Mail.GetInspector.CommandBars[CommandBarName];
+                Office.CommandBar commandBar = m_Mail.GetInspector.CommandBars[CommandBarName];
                 return true;
             }
             catch {
                 return false;
             }
         }
-        private void RemoveColorWidgets() {
+        private void RemoveToolbar() {
             try {
-                // Deletes cbWidget only when the named bar exists on the item's inspector, and
+                // Deletes cbToolbar only when the named bar exists on the item's inspector, and
                 // swallows any error from the delete.
                 if (CommandBarExists(OutLookNewAddins.Properties.Resources.CommandBarName)) {
-                    cbWidget.Delete();
+                    cbToolbar.Delete();
                 }
             }
             catch (Exception) {
             }
         }
-        private void folloupButton_Click(Office.CommandBarButton Ctrl, ref bool CancelDefault) {
-            folloupButtonClicked();
+        private void followUpButton_Click(Office.CommandBarButton Ctrl, ref bool CancelDefault) {
+            FollowUpClicked();
         }
-        private void setreminderButton_Click(Office.CommandBarButton Ctrl, ref bool CancelDefault) {
-            SetremiderClicked();
+        private void setReminderButton_Click(Office.CommandBarButton Ctrl, ref bool CancelDefault) {
+            SetReminderClicked();
         }
         private void delegateButton_Click(Office.CommandBarButton Ctrl, ref bool CancelDefault) {
             DelegateClicked();
         }
 
-        private void folloupButtonClicked() {
-            Outlook.MailItem mail = (Outlook.MailItem)m_WindowsNew.CurrentItem;
+        private void FollowUpClicked() {
+            Outlook.MailItem mail = (Outlook.MailItem)m_Window.CurrentItem;
             if (ThisAddIn.oMailType == "Compose") {
                 // The static flag records a follow-up chosen on a draft so the second click clears
                 // it even before the item reports IsMarkedAsTask.
@@ -129,22 +129,22 @@ namespace OutLookNewAddins {
             }
         }
 
-        private void SetremiderClicked() {
-            Outlook.MailItem mail = (Outlook.MailItem)m_WindowsNew.CurrentItem;
+        private void SetReminderClicked() {
+            Outlook.MailItem mail = (Outlook.MailItem)m_Window.CurrentItem;
             if (mail != null) {
                 // Passes the current item and false to the form; the form is shown modeless, so
                 // this returns at once.
-                frmReminder rm = new frmReminder(m_WindowsNew.CurrentItem, false);
+                frmReminder rm = new frmReminder(m_Window.CurrentItem, false);
                 rm.Show();
                 rm.BringToFront();
             }
         }
         private void DelegateClicked() {
-            Outlook.MailItem mail = (Outlook.MailItem)m_WindowsNew.CurrentItem;
+            Outlook.MailItem mail = (Outlook.MailItem)m_Window.CurrentItem;
             if (ThisAddIn.oMailType == "Compose") {
-                // Compares the enum's name, so anything but olImportanceHigh is raised to high;
+                // Anything but olImportanceHigh is raised to high;
                 // high goes back to normal with its flag icon cleared.
-                if ((mail != null && mail.Importance.ToString() != "olImportanceHigh")) {
+                if ((mail != null && mail.Importance != Outlook.OlImportance.olImportanceHigh)) {
                     mail.Importance = Outlook.OlImportance.olImportanceHigh;
                     mail.Save();
                 }
@@ -155,7 +155,7 @@ namespace OutLookNewAddins {
                 }
             }
             else {
-                if ((mail != null && mail.Importance.ToString() != "olImportanceHigh")) {
+                if ((mail != null && mail.Importance != Outlook.OlImportance.olImportanceHigh)) {
                     mail.Importance = Outlook.OlImportance.olImportanceHigh;
                     mail.Save();
                 }
@@ -173,7 +173,7 @@ namespace OutLookNewAddins {
             }
         }
         internal Outlook.Inspector Window {
-            get { return m_WindowsNew; }
+            get { return m_Window; }
         }
 
         internal string RibbonColor {

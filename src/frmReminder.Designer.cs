@@ -3,11 +3,11 @@ namespace OutLookNewAddins
     partial class frmReminder
     {
         private System.ComponentModel.IContainer components = null;
-        private System.Windows.Forms.CheckBox chkRemindAllRecipent;
+        private System.Windows.Forms.CheckBox chkRemindAllRecipients;
         private System.Windows.Forms.CheckBox chkReminderMe;
         private System.Windows.Forms.ComboBox cmbReminderTime;
-        private System.Windows.Forms.Button button1;
-        private System.Windows.Forms.Button button2;
+        private System.Windows.Forms.Button btnCancel;
+        private System.Windows.Forms.Button btnSubmit;
         private System.Windows.Forms.DateTimePicker dtpReminderDate;
         private System.Windows.Forms.Button btnClearReminder;
 
@@ -23,11 +23,11 @@ namespace OutLookNewAddins
         private void InitializeComponent()
         {
             this.btnClearReminder = new System.Windows.Forms.Button();
-            this.chkRemindAllRecipent = new System.Windows.Forms.CheckBox();
+            this.chkRemindAllRecipients = new System.Windows.Forms.CheckBox();
             this.chkReminderMe = new System.Windows.Forms.CheckBox();
             this.cmbReminderTime = new System.Windows.Forms.ComboBox();
-            this.button1 = new System.Windows.Forms.Button();
-            this.button2 = new System.Windows.Forms.Button();
+            this.btnCancel = new System.Windows.Forms.Button();
+            this.btnSubmit = new System.Windows.Forms.Button();
             this.dtpReminderDate = new System.Windows.Forms.DateTimePicker();
             this.SuspendLayout();
             // 
@@ -43,16 +43,16 @@ namespace OutLookNewAddins
             this.btnClearReminder.UseVisualStyleBackColor = true;
             this.btnClearReminder.Click += new System.EventHandler(this.btnClearReminder_Click);
             // 
-            // chkRemindAllRecipent
+            // chkRemindAllRecipients
             // 
-            this.chkRemindAllRecipent.AutoSize = true;
-            this.chkRemindAllRecipent.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.chkRemindAllRecipent.Location = new System.Drawing.Point(134, 37);
-            this.chkRemindAllRecipent.Name = "chkRemindAllRecipent";
-            this.chkRemindAllRecipent.Size = new System.Drawing.Size(122, 17);
-            this.chkRemindAllRecipent.TabIndex = 5;
-            this.chkRemindAllRecipent.Text = "Remind All Recipient";
-            this.chkRemindAllRecipent.UseVisualStyleBackColor = true;
+            this.chkRemindAllRecipients.AutoSize = true;
+            this.chkRemindAllRecipients.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chkRemindAllRecipients.Location = new System.Drawing.Point(134, 37);
+            this.chkRemindAllRecipients.Name = "chkRemindAllRecipients";
+            this.chkRemindAllRecipients.Size = new System.Drawing.Size(122, 17);
+            this.chkRemindAllRecipients.TabIndex = 5;
+            this.chkRemindAllRecipients.Text = "Remind All Recipient";
+            this.chkRemindAllRecipients.UseVisualStyleBackColor = true;
             // 
             // chkReminderMe
             // 
@@ -125,29 +125,29 @@ namespace OutLookNewAddins
             this.cmbReminderTime.Size = new System.Drawing.Size(78, 21);
             this.cmbReminderTime.TabIndex = 3;
             // 
-            // button1
+            // btnCancel
             // 
-            this.button1.FlatStyle = System.Windows.Forms.FlatStyle.System;
-            this.button1.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.button1.Location = new System.Drawing.Point(224, 60);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(60, 20);
-            this.button1.TabIndex = 2;
-            this.button1.Text = "Cancel";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.btnCancel_Click);
+            this.btnCancel.FlatStyle = System.Windows.Forms.FlatStyle.System;
+            this.btnCancel.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.btnCancel.Location = new System.Drawing.Point(224, 60);
+            this.btnCancel.Name = "btnCancel";
+            this.btnCancel.Size = new System.Drawing.Size(60, 20);
+            this.btnCancel.TabIndex = 2;
+            this.btnCancel.Text = "Cancel";
+            this.btnCancel.UseVisualStyleBackColor = true;
+            this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
-            // button2
+            // btnSubmit
             // 
-            this.button2.FlatStyle = System.Windows.Forms.FlatStyle.System;
-            this.button2.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.button2.Location = new System.Drawing.Point(156, 60);
-            this.button2.Name = "button2";
-            this.button2.Size = new System.Drawing.Size(60, 20);
-            this.button2.TabIndex = 2;
-            this.button2.Text = "OK";
-            this.button2.UseVisualStyleBackColor = true;
-            this.button2.Click += new System.EventHandler(this.btnSubmit_Click);
+            this.btnSubmit.FlatStyle = System.Windows.Forms.FlatStyle.System;
+            this.btnSubmit.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.btnSubmit.Location = new System.Drawing.Point(156, 60);
+            this.btnSubmit.Name = "btnSubmit";
+            this.btnSubmit.Size = new System.Drawing.Size(60, 20);
+            this.btnSubmit.TabIndex = 2;
+            this.btnSubmit.Text = "OK";
+            this.btnSubmit.UseVisualStyleBackColor = true;
+            this.btnSubmit.Click += new System.EventHandler(this.btnSubmit_Click);
             // 
             // dtpReminderDate
             // 
@@ -169,12 +169,12 @@ namespace OutLookNewAddins
             this.BackColor = System.Drawing.SystemColors.Control;
             this.ClientSize = new System.Drawing.Size(298, 84);
             this.Controls.Add(this.btnClearReminder);
-            this.Controls.Add(this.chkRemindAllRecipent);
+            this.Controls.Add(this.chkRemindAllRecipients);
             this.Controls.Add(this.dtpReminderDate);
             this.Controls.Add(this.chkReminderMe);
-            this.Controls.Add(this.button2);
+            this.Controls.Add(this.btnSubmit);
             this.Controls.Add(this.cmbReminderTime);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.btnCancel);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;

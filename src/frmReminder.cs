@@ -12,13 +12,12 @@ namespace OutLookNewAddins
         object selectedItem;
         bool newMail = false;
         bool myReminder = false;
-        Outlook.Reminder rm;
         DateTime dtReminderTime;
         /// <summary>
         /// When this is 1, Load shows "4:00 PM" instead of gTimeVal. Both statics are shared by
         /// every instance, so the constructor resets them first and Load clears them after use.
         /// </summary>
-        public static int mpresentdate = 0;
+        public static int mShowDefaultTime = 0;
         string gSelectedTime = string.Empty;
         public static string gTimeVal = string.Empty;
         /// <summary>
@@ -29,7 +28,7 @@ namespace OutLookNewAddins
 
         public frmReminder(object selectedItemParm, bool newMailParm)
         {
-            mpresentdate=0;
+            mShowDefaultTime=0;
             gTimeVal = string.Empty;
             InitializeComponent();
             selectedItem = selectedItemParm;
@@ -48,10 +47,10 @@ namespace OutLookNewAddins
                 if (ThisAddIn.oMailType == "Compose")
                 {
                     if (!string.IsNullOrEmpty(mailItem.FlagRequest))
-                        this.chkRemindAllRecipent.Checked = true;
+                        this.chkRemindAllRecipients.Checked = true;
                 }
                 else
-                    this.chkRemindAllRecipent.Visible = false;
+                    this.chkRemindAllRecipients.Visible = false;
 
             }
             catch
@@ -65,7 +64,7 @@ namespace OutLookNewAddins
                     Outlook.UserProperty oUProp;
                     // Reads back the time that the Reminder methods store under this name. If it
                     // is missing or not a date, the catch leaves dtReminderTime at its default.
-                    oUProp = (Outlook.UserProperty)mailItem.UserProperties.Find("MyFollwUpTime", Type.Missing);
+                    oUProp = mailItem.UserProperties.Find("MyFollwUpTime", Type.Missing);
                     dtReminderTime = Convert.ToDateTime(oUProp.Value);
                 }
             }
@@ -84,16 +83,16 @@ namespace OutLookNewAddins
                 string[] rt;
                 // Equal to the default DateTime, so neither the stored property nor the reminder
                 // supplied a time.
-                if (dtReminderTime == (Convert.ToDateTime("1/1/0001 12:00:00 AM")))
+                if (dtReminderTime == DateTime.MinValue)
                 {
-                    System.DateTime replyReminderTime = (DateTime)mailItem.ReminderTime;
+                    System.DateTime replyReminderTime = mailItem.ReminderTime;
                     // When the reminder time renders as this literal, today's date is shown and
-                    // mpresentdate = 1 makes Load show "4:00 PM" rather than the parsed time.
+                    // mShowDefaultTime = 1 makes Load show "4:00 PM" rather than the parsed time.
                     if (replyReminderTime.ToString() == "1/1/4501 12:00:00 AM")
                     {
-                        string str = Convert.ToString(System.DateTime.Now.ToString());
+                        string str = System.DateTime.Now.ToString();
                         rt = str.Split(new char[] { ' ' });
-                        mpresentdate = 1;
+                        mShowDefaultTime = 1;
                     }
                     else
                     {
@@ -112,7 +111,7 @@ namespace OutLookNewAddins
             // Worked example: "09:05:00" loses the seconds to become "09:05", then the leading
             // zero, and gets "AM" added, giving "9:05 AM". A 7-character "9:05:00" makes Remove(5,
             // 3) throw, and the catch cuts at 4 instead.
-            string outtime = Convert.ToString(rt[1]);
+            string outtime = rt[1];
             try
             {
                 outtime = outtime.Remove(5, 3);
@@ -136,7 +135,7 @@ namespace OutLookNewAddins
             }
             else
             {
-                mpresentdate = 1;
+                mShowDefaultTime = 1;
             }
         }
 
@@ -144,10 +143,9 @@ namespace OutLookNewAddins
         /// Maps 24-hour hour strings 13–23 to 1–11 and leaves 1–12 as they are. Only exact strings
         /// match, so "0", "01" or "24" come back unchanged.
         /// </summary>
-        private string CheckDateformat(string chkstring)
+        private string CheckHourFormat(string chkstring)
         {
-            string sText = chkstring;
-            switch (sText)
+            switch (chkstring)
             {
                 case "13":
                 case "1":
@@ -210,7 +208,7 @@ namespace OutLookNewAddins
         {
             // This local shadows the form's error field, so this method never changes that field.
             bool error = false;
-            string time = Convert.ToString(chkString.ToUpper());
+            string time = chkString.ToUpper();
             string strTime = string.Empty;
             try
             {
@@ -242,10 +240,8 @@ namespace OutLookNewAddins
             if (error)
             {
                 int i = 0;
-                char c;
-                foreach (char c_loopVariable in time)
+                foreach (char c in time)
                 {
-                    c = c_loopVariable;
                     if (char.IsDigit(c))
                     {
                         if (i >= 2)
@@ -257,8 +253,7 @@ namespace OutLookNewAddins
                     i++;
                 }
             }
-            time = strTime;
-            return time;
+            return strTime;
         }
 
         /// <summary>
@@ -295,17 +290,17 @@ namespace OutLookNewAddins
                     string strminutes = string.Empty;
                     string checkTime = string.Empty;
                     checkTime = strChk[0];
-                    string strAMorPM = string.Empty;
+                    string strWithoutAMorPM = string.Empty;
                     if (strChk[0].ToUpper().Contains("AM"))
-                        strAMorPM = strChk[0].ToUpper().Replace("AM", "");
+                        strWithoutAMorPM = strChk[0].ToUpper().Replace("AM", "");
                     else if (strChk[0].ToUpper().Contains("PM"))
-                        strAMorPM = strChk[0].ToUpper().Replace("PM", "");
+                        strWithoutAMorPM = strChk[0].ToUpper().Replace("PM", "");
                     if (strChk[0].Length > 4)
                     {
-                        if (strAMorPM == null)
+                        if (strWithoutAMorPM == null)
                             checkTime = strChk[0].Substring(0, 4);
-                        else if (strAMorPM.Length < 5)
-                            checkTime = strAMorPM;
+                        else if (strWithoutAMorPM.Length < 5)
+                            checkTime = strWithoutAMorPM;
                     }
 
                     if (checkTime.Length == 1)
@@ -349,7 +344,7 @@ namespace OutLookNewAddins
                             strminutes = checkTime.Substring(1, 2);
                         }
                         // Worked example: "14" with "PM" appended is "14PM". This gives hour "14"
-                        // and minutes "PM". CheckDateformat turns it into "2", and the >=12 branch
+                        // and minutes "PM". CheckHourFormat turns it into "2", and the >=12 branch
                         // produces "2:00 PM".
                         if (checkTime.ToUpper().Contains("AM") || checkTime.ToUpper().Contains("PM"))
                         {
@@ -364,7 +359,7 @@ namespace OutLookNewAddins
                     // Text such as "PM" gives "" here, while tmpMinutes keeps the raw text so the
                     // designator can still be read from it below.
                     strminutes = this.GetTimeFormat(strminutes, 2);
-                    this.gSelectedTime = this.CheckDateformat(chkHour);
+                    this.gSelectedTime = this.CheckHourFormat(chkHour);
 
                     if (Convert.ToInt32(strhour) < 12 && strminutes != "")
                     {
@@ -421,15 +416,15 @@ namespace OutLookNewAddins
                 }
                 else if (strChk.Length == 2)
                 {
-                    string strAmlPmm = string.Empty;
+                    string strAMorPM = string.Empty;
                     if (strChk[1].ToUpper().Contains("AM"))
                     {
-                        strAmlPmm = "AM";
+                        strAMorPM = "AM";
                         strChk[1] = strChk[1].ToUpper().Replace("AM", "");
                     }
                     else if (strChk[1].ToUpper().Contains("PM"))
                     {
-                        strAmlPmm = "PM";
+                        strAMorPM = "PM";
                         strChk[1] = strChk[1].ToUpper().Replace("PM", "");
                     }
                     if (strChk[1] == null || strChk[1] == "")
@@ -437,13 +432,13 @@ namespace OutLookNewAddins
 
                     if (Convert.ToInt32(strChk[0]) < 24 && Convert.ToInt32(strChk[1]) <= 59)
                     {
-                        this.gSelectedTime = this.CheckDateformat(strChk[0]);
+                        this.gSelectedTime = this.CheckHourFormat(strChk[0]);
                         // A 24-hour hour from 13 to 23 is PM, whatever designator was typed or
                         // appended.
                         if (Convert.ToInt32(strChk[0]) > 12)
-                            strAmlPmm = "PM";
-                        if (strAmlPmm == "AM" || strAmlPmm == "PM")
-                            this.gSelectedTime = this.gSelectedTime + ":" + strChk[1] + " " + strAmlPmm;
+                            strAMorPM = "PM";
+                        if (strAMorPM == "AM" || strAMorPM == "PM")
+                            this.gSelectedTime = this.gSelectedTime + ":" + strChk[1] + " " + strAMorPM;
                         else
                             this.gSelectedTime = this.gSelectedTime + ":" + strChk[1];
                         return true;
@@ -482,20 +477,11 @@ namespace OutLookNewAddins
         /// inspector. CommandBar controls are 1-based, and the catch turns a missing bar or control
         /// into a no-op.
         /// </summary>
-        private void GetFollowupkk(Outlook.MailItem mailItem)
+        private void RunFollowUpNoDate(Outlook.MailItem mailItem)
         {
             try
             {
-                string[] arr = new string[(mailItem.GetInspector as Microsoft.Office.Interop.Outlook.Inspector).CommandBars.Count];
-
-                int i = 0;
-                foreach (Microsoft.Office.Core.CommandBar cmnd in (mailItem.GetInspector as Microsoft.Office.Interop.Outlook.Inspector).CommandBars)
-                {
-                    arr[i] = (cmnd.Name);
-                    i++;
-                }
-                int j = (mailItem.GetInspector as Microsoft.Office.Interop.Outlook.Inspector).CommandBars.Count;
-                foreach (Microsoft.Office.Core.CommandBar cb in (mailItem.GetInspector as Microsoft.Office.Interop.Outlook.Inspector).CommandBars)
+                foreach (Microsoft.Office.Core.CommandBar cb in mailItem.GetInspector.CommandBars)
                 {
                     if (cb.Name == "Standard")
                     {
@@ -503,15 +489,15 @@ namespace OutLookNewAddins
                         {
                             Microsoft.Office.Core.CommandBarPopup barPopup = (Microsoft.Office.Core.CommandBarPopup)cb.Controls[22];
 
-                            for (int i1 = 1; i1 <= barPopup.Controls.Count; i1++)
+                            for (int i = 1; i <= barPopup.Controls.Count; i++)
                             {
-                                string s = barPopup.Controls[i1].Caption;
+                                string s = barPopup.Controls[i].Caption;
                                 switch (s)
                                 {
                                     case ("No D&ate"):
                                         try
                                         {
-                                            barPopup.Controls[i1].Execute();
+                                            barPopup.Controls[i].Execute();
                                         }
                                         catch
                                         {
@@ -519,11 +505,6 @@ namespace OutLookNewAddins
                                         break;
                                 }
                             }
-                        }
-                        string[] GetArr = new string[cb.Controls.Count];
-                        for (int k = 1; k < cb.Controls.Count; k++)
-                        {
-                            GetArr[k] = cb.Controls[k].Caption;
                         }
                     }
                 }
@@ -543,7 +524,7 @@ namespace OutLookNewAddins
             {
                 if (error == false)
                 {
-                    reminderDate = dtpReminderDate.Text.ToString();
+                    reminderDate = dtpReminderDate.Text;
                     reminderTime = cmbReminderTime.Text.Trim();
 
                     if (chkReminderMe.Checked)
@@ -551,11 +532,9 @@ namespace OutLookNewAddins
                     else
                         myReminder = false;
 
-                    ThisAddIn.reminderDate = dtpReminderDate.Text.ToString();
+                    ThisAddIn.reminderDate = dtpReminderDate.Text;
                     ThisAddIn.reminderTime = cmbReminderTime.Text.Trim();
                     ThisAddIn.myReminderMe = myReminder;
-
-                    Outlook.Application app = new Outlook.Application();
 
                     // Applied only while newMail is false. It is set to true afterwards, so this
                     // instance doesn't apply a reminder twice.
@@ -632,12 +611,12 @@ namespace OutLookNewAddins
 
             try
             {
-                if (chkReminderMe.Checked == true && chkRemindAllRecipent.Checked == true)
+                if (chkReminderMe.Checked == true && chkRemindAllRecipients.Checked == true)
                 {
                     ThisAddIn.oMailRemindMe = true;
                     ThisAddIn.oNewMailTasktype = 2;
                     mailItem.ReminderSet = true;
-                    GetFollowupkk(mailItem);
+                    RunFollowUpNoDate(mailItem);
                     mailItem.ReminderTime = dt;
                     mailItem.FlagDueBy = dt;
                     mailItem.TaskStartDate = dt;
@@ -649,17 +628,17 @@ namespace OutLookNewAddins
                     oUProp = mailItem.UserProperties.Add("MyFollwUpTime", Microsoft.Office.Interop.Outlook.OlUserPropertyType.olDateTime, false, Type.Missing);
                     oUProp.Value = dt;
                 }
-                else if (chkReminderMe.Checked == true && chkRemindAllRecipent.Checked == false)
+                else if (chkReminderMe.Checked == true && chkRemindAllRecipients.Checked == false)
                 {
                     ThisAddIn.oMailRemindMe = true;
                     ThisAddIn.oNewMailTasktype = 1;
-                    GetFollowupkk(mailItem);
+                    RunFollowUpNoDate(mailItem);
                     mailItem.TaskStartDate = dt;
                     Microsoft.Office.Interop.Outlook.UserProperty oUProp;
                     oUProp = mailItem.UserProperties.Add("MyFollwUpTime", Microsoft.Office.Interop.Outlook.OlUserPropertyType.olDateTime, false, Type.Missing);
                     oUProp.Value = dt;
                 }
-                else if (chkReminderMe.Checked == false && chkRemindAllRecipent.Checked == true)
+                else if (chkReminderMe.Checked == false && chkRemindAllRecipients.Checked == true)
                 {
                     ThisAddIn.oMailRemindMe = false;
                     mailItem.ReminderSet = true;
@@ -728,9 +707,9 @@ namespace OutLookNewAddins
         /// </summary>
         private void btnSubmit_Click(object sender, EventArgs e)
         {
-            if (Convert.ToString(cmbReminderTime.Text) != "")
+            if (cmbReminderTime.Text != "")
             {
-                if (char.IsDigit(Convert.ToString(cmbReminderTime.Text), 0))
+                if (char.IsDigit(cmbReminderTime.Text, 0))
                     this.SetMyreminder();
                 else
                     error = true;
@@ -796,12 +775,12 @@ namespace OutLookNewAddins
         {
             // Applies the time the constructor chose, then clears the shared statics for the next
             // instance.
-            if (mpresentdate == 0)
+            if (mShowDefaultTime == 0)
                 this.cmbReminderTime.Text = gTimeVal;
             else
                 this.cmbReminderTime.Text = "4:00 PM";
 
-                mpresentdate=0;
+                mShowDefaultTime=0;
         gTimeVal="";
         }
 

@@ -102,7 +102,7 @@ namespace OutLookNewAddins.Tests
             {
                 Find<DateTimePicker>(form, "dtpReminderDate").Value = date;
                 Find<ComboBox>(form, "cmbReminderTime").Text = time;
-                Find<Button>(form, "button2").PerformClick();
+                Find<Button>(form, "btnSubmit").PerformClick();
             };
         }
 

@@ -47,7 +47,7 @@ namespace OutLookNewAddins.Tests
         {
             Outlook.MailItem mail = Mail("a");
             Host.Select(1);
-            Answering(() => Host.ClickExplorer("Reminder"), Remind(Tomorrow, typed), Close, Click("button1"));
+            Answering(() => Host.ClickExplorer("Reminder"), Remind(Tomorrow, typed), Close, Click("btnCancel"));
             Assert.Equal(new[] { "frmReminder: Remind Me", "MessageBoxForm: Microsoft Office Outlook", "frmReminder: Remind Me" }, Shown);
             Assert.False(mail.ReminderSet);
         }
@@ -71,7 +71,7 @@ namespace OutLookNewAddins.Tests
             Answering(() => Host.ClickExplorer("Reminder"), form =>
             {
                 Find<ComboBox>(form, "cmbReminderTime").Text = "9:00 AM";
-                Find<Button>(form, "button1").PerformClick();
+                Find<Button>(form, "btnCancel").PerformClick();
             });
             Assert.True(mail.ReminderSet);
             Assert.Equal(Tomorrow.AddHours(16), mail.ReminderTime);
@@ -110,7 +110,7 @@ namespace OutLookNewAddins.Tests
             bool allRecipients = true;
             Answering(() => Host.ClickRibbon("SetReminder1"), form =>
             {
-                allRecipients = Find<CheckBox>(form, "chkRemindAllRecipent").Checked;
+                allRecipients = Find<CheckBox>(form, "chkRemindAllRecipients").Checked;
                 form.Close();
             });
             Assert.False(allRecipients);
@@ -123,7 +123,7 @@ namespace OutLookNewAddins.Tests
             Answering(() => Host.ClickRibbon("SetReminder1"), form =>
             {
                 Find<CheckBox>(form, "chkReminderMe").Checked = me;
-                Find<CheckBox>(form, "chkRemindAllRecipent").Checked = allRecipients;
+                Find<CheckBox>(form, "chkRemindAllRecipients").Checked = allRecipients;
                 Remind(Tomorrow, "4:00 PM")(form);
             });
             Host.CloseWindow();

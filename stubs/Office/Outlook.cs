@@ -588,14 +588,6 @@ namespace Microsoft.Office.Interop.Outlook
         }
     }
 
-    /// <summary>Only named by the reminder dialog, which never uses it.</summary>
-    public class Reminder
-    {
-        private Reminder()
-        {
-        }
-    }
-
     public class NavigationPane
     {
         internal NavigationPane()
